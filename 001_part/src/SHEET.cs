@@ -1,5 +1,4 @@
 using UnityEngine;
-using CSV;
 using System.Linq.Expressions;
 
 /// <summary>

@@ -123,3 +123,13 @@ namespace UnityEngine
         public virtual void Reset() { }
     }
 }
+
+namespace UnityEngine.Internal
+{
+    [AttributeUsage(AttributeTargets.Parameter)]
+    public sealed class DefaultValueAttribute : Attribute
+    {
+        public DefaultValueAttribute(string value) { Value = value; }
+        public object Value { get; }
+    }
+}

@@ -1,9 +1,199 @@
 // Stand-in for the Unity engine (UnityEngine): renderers, meshes, materials and textures. Nothing is
 // drawn: these hold what the project's code writes, so that a host or a test can read it back.
+using System;
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public class Renderer : Component
     {
+        Material[] m_materials = new Material[0];
+
         public bool enabled { get; set; } = true;
+        public int sortingLayerID { get; set; }
+        public int sortingOrder { get; set; }
+        public Rendering.ShadowCastingMode shadowCastingMode { get; set; } = Rendering.ShadowCastingMode.On;
+        public bool receiveShadows { get; set; } = true;
+
+        public Material[] sharedMaterials
+        {
+            get { return (Material[])m_materials.Clone(); }
+            set { m_materials = value == null ? new Material[0] : (Material[])value.Clone(); }
+        }
+
+        public Material sharedMaterial
+        {
+            get { return m_materials.Length > 0 ? m_materials[0] : null; }
+            set { m_materials = new[] { value }; }
+        }
+
+        /// <summary>Like Unity, hands out this renderer's own copy of the shared material.</summary>
+        public Material material
+        {
+            get
+            {
+                if (sharedMaterial == null) return null;
+                if (!sharedMaterial.m_instance)
+                {
+                    sharedMaterial = new Material(sharedMaterial);
+                    sharedMaterial.m_instance = true;
+                }
+                return sharedMaterial;
+            }
+            set { sharedMaterial = value; }
+        }
+    }
+
+    public class MeshRenderer : Renderer { }
+
+    public class MeshFilter : Component
+    {
+        public Mesh sharedMesh { get; set; }
+        public Mesh mesh { get { return sharedMesh; } set { sharedMesh = value; } }
+    }
+
+    public class Mesh : Object
+    {
+        readonly List<int[]> m_triangles = new List<int[]> { new int[0] };
+
+        public Vector3[] vertices { get; set; } = new Vector3[0];
+        public Vector2[] uv { get; set; } = new Vector2[0];
+        public Color32[] colors32 { get; set; } = new Color32[0];
+
+        public int subMeshCount
+        {
+            get { return m_triangles.Count; }
+            set
+            {
+                while (m_triangles.Count < value) m_triangles.Add(new int[0]);
+                if (value < m_triangles.Count) m_triangles.RemoveRange(value, m_triangles.Count - value);
+            }
+        }
+
+        public void SetTriangles(int[] triangles, int submesh)
+        {
+            if (submesh < 0 || submesh >= m_triangles.Count)
+                throw new ArgumentOutOfRangeException(nameof(submesh));
+            foreach (int i in triangles)
+                if (i < 0 || i >= vertices.Length)
+                    throw new ArgumentOutOfRangeException(nameof(triangles), "index " + i + " is out of the vertices");
+            m_triangles[submesh] = (int[])triangles.Clone();
+        }
+
+        public int[] GetTriangles(int submesh) { return (int[])m_triangles[submesh].Clone(); }
+
+        public void Clear()
+        {
+            vertices = new Vector3[0];
+            uv = new Vector2[0];
+            colors32 = new Color32[0];
+            m_triangles.Clear();
+            m_triangles.Add(new int[0]);
+        }
+    }
+
+    public class Shader : Object
+    {
+        public static Shader Find(string name) { return new Shader { name = name }; }
+
+        static readonly Dictionary<string, int> s_ids = new Dictionary<string, int>();
+
+        /// <summary>One id per property name.</summary>
+        public static int PropertyToID(string name)
+        {
+            if (!s_ids.TryGetValue(name, out int id))
+                s_ids[name] = id = s_ids.Count + 1;
+            return id;
+        }
+    }
+
+    public class Material : Object
+    {
+        internal bool m_instance;
+
+        public Material(Shader shader) { this.shader = shader; }
+
+        public Material(Material source)
+        {
+            shader = source.shader;
+            mainTexture = source.mainTexture;
+            renderQueue = source.renderQueue;
+            name = source.name;
+        }
+
+        public Shader shader { get; set; }
+        public Texture mainTexture { get; set; }
+        public int renderQueue { get; set; } = -1;
+
+        public bool SetPass(int pass) { return true; }
+    }
+
+    public class Texture : Object
+    {
+        public virtual int width { get; protected set; }
+        public virtual int height { get; protected set; }
+    }
+
+    public enum TextureFormat
+    {
+        Alpha8 = 1,
+        ARGB4444 = 2,
+        RGB24 = 3,
+        RGBA32 = 4,
+        ARGB32 = 5,
+        RGB565 = 7,
+        RGBA4444 = 13,
+    }
+
+    public class Texture2D : Texture
+    {
+        Color32[] m_pixels;
+
+        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, false) { }
+
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
+        {
+            this.width = width;
+            this.height = height;
+            format = textureFormat;
+            m_pixels = new Color32[width * height];
+        }
+
+        public TextureFormat format { get; private set; }
+
+        /// <summary>Pixels row by row from the bottom row (y = 0), as Unity orders them.</summary>
+        public Color32[] GetPixels32() { return (Color32[])m_pixels.Clone(); }
+
+        public void SetPixels32(Color32[] colors)
+        {
+            if (colors.Length != m_pixels.Length)
+                throw new ArgumentException("SetPixels32 needs " + m_pixels.Length + " pixels");
+            m_pixels = (Color32[])colors.Clone();
+        }
+
+        public void SetPixel(int x, int y, Color color) { m_pixels[y * width + x] = color; }
+
+        public Color GetPixel(int x, int y) { return m_pixels[y * width + x]; }
+
+        public void Apply() { }
+    }
+
+    /// <summary>Immediate-mode drawing; nothing is drawn.</summary>
+    public static class GL
+    {
+        public static void PushMatrix() { }
+        public static void PopMatrix() { }
+        public static void MultMatrix(Matrix4x4 m) { }
+    }
+}
+
+namespace UnityEngine.Rendering
+{
+    public enum ShadowCastingMode
+    {
+        Off = 0,
+        On = 1,
+        TwoSided = 2,
+        ShadowsOnly = 3,
     }
 }

@@ -126,6 +126,7 @@ public enum eImageRetainMode
 	kImageRetainMode_None			= 0,
 	kImageRetainMode_RawData,
 	kImageRetainMode_CompressedData,
+	kImageRetainMode_ManagedRawData,
 };
 
 /// <summary>

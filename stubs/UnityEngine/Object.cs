@@ -92,8 +92,29 @@ namespace UnityEngine
         internal static readonly List<GameObject> s_all = new List<GameObject>();
         internal readonly List<Component> m_components = new List<Component>();
 
+        bool m_active = true;
+
         public int layer { get; set; }
         public Transform transform { get; private set; }
+        public bool activeSelf { get { return m_active; } }
+
+        /// <summary>As in Unity, components added while inactive wake on activation, each getting
+        /// Awake then OnEnable; a host sets serialized fields in between.</summary>
+        public void SetActive(bool value)
+        {
+            if (m_active == value) return;
+            m_active = value;
+            foreach (Component c in m_components.ToArray())
+            {
+                if (value && !c.m_awoken)
+                {
+                    c.m_awoken = true;
+                    EngineHost.Send(c, "Awake");
+                }
+                if (c is Behaviour b && b.enabled && !c.m_destroyed)
+                    EngineHost.Send(c, value ? "OnEnable" : "OnDisable");
+            }
+        }
 
         public GameObject() : this("New Game Object") { }
 
@@ -122,6 +143,8 @@ namespace UnityEngine
                     if (t != null && GetComponent(t) == null)
                         AddComponent(t);
             Component c = Attach(type);
+            if (!m_active) return c;
+            c.m_awoken = true;
             EngineHost.Send(c, "Awake");
             if (c is Behaviour b && b.enabled && !c.m_destroyed)
                 EngineHost.Send(c, "OnEnable");
@@ -150,6 +173,8 @@ namespace UnityEngine
 
     public class Component : Object
     {
+        internal bool m_awoken;
+
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
 
@@ -157,9 +182,9 @@ namespace UnityEngine
 
         protected override void OnDestroyObject()
         {
-            if (this is Behaviour b && b.enabled)
+            if (this is Behaviour b && b.isActiveAndEnabled && m_awoken)
                 EngineHost.Send(this, "OnDisable");
-            if (this is MonoBehaviour)
+            if (this is MonoBehaviour && m_awoken)
                 EngineHost.Send(this, "OnDestroy");
             gameObject.m_components.Remove(this);
         }
@@ -177,12 +202,12 @@ namespace UnityEngine
             {
                 if (m_enabled == value) return;
                 m_enabled = value;
-                if (!m_destroyed)
+                if (!m_destroyed && m_awoken && gameObject.activeSelf)
                     EngineHost.Send(this, value ? "OnEnable" : "OnDisable");
             }
         }
 
-        public bool isActiveAndEnabled { get { return m_enabled && !m_destroyed; } }
+        public bool isActiveAndEnabled { get { return m_enabled && !m_destroyed && gameObject.activeSelf; } }
     }
 
     public class MonoBehaviour : Behaviour

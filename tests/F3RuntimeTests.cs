@@ -23,6 +23,7 @@ public class F3RuntimeTests
         Assert.Equal(ma.ppTrack.Select(t => (t.TrackType, t.Delay, t.TrackName)), mb.ppTrack.Select(t => (t.TrackType, t.Delay, t.TrackName)));
         Assert.Equal("hit.wav", ((XTRACK_SOUND)mb.ppTrack[2].pData).SndFile);
         Assert.Equal("ev", ((XTRACK_SCRIPT)mb.ppTrack[3].pData).ScriptName);
+        Assert.Equal("hello", mb.ppTrack[3].pstrScript);
     }
 
     [Fact]
@@ -31,7 +32,7 @@ public class F3RuntimeTests
         F3Host.PutResource("cached", F3Host.Xml());
         var xml = new F3Sprite();
         Assert.True(xml.LoadFromString(F3Host.Xml()));
-        Assert.Equal(new[] { "idle" }, xml.SceneNames());
+        Assert.Equal(new[] { "idle", "jump" }, xml.SceneNames());
         Assert.Equal(new[] { "show" }, xml.MultiSceneNames());
 
         var ms = new MemoryStream();

@@ -1416,7 +1416,10 @@ public class F3XSprAni
         {
             int totTrackNum = m_MultiScene.GetMScenePt(multiscn).TotTrackNum;
             // 트랙의 갯수가 0인경우도 있는데, 그래도 크기가 1이라도 있어야..처리..?
-            pInfo.Add(new XOverrideTrackInfo[System.Math.Max(1, totTrackNum)]);
+            XOverrideTrackInfo[] tracks = new XOverrideTrackInfo[System.Math.Max(1, totTrackNum)];
+            for (int track = 0; track < tracks.Length; ++track)
+                tracks[track] = new XOverrideTrackInfo();
+            pInfo.Add(tracks);
         }
 
         return pInfo;

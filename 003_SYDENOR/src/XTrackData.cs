@@ -223,7 +223,7 @@ public class XTrackData {
 
 				if (destLen > 0)
 				{
-					this.pstrScript = buf;
+					subData.pstrScript = buf;
 				}
 				break;
 			}
@@ -402,7 +402,7 @@ public class XTrackData {
 				
 				if (destLen > 0)
 				{
-					this.pstrScript = buf;
+					subData.pstrScript = buf;
 				}
 
                 break;

@@ -133,3 +133,8 @@ namespace UnityEngine.Internal
         public object Value { get; }
     }
 }
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction<T0>(T0 arg0);
+}

@@ -46,6 +46,29 @@ namespace UnityEngine
 
     public class MeshRenderer : Renderer { }
 
+    public class LineRenderer : Renderer
+    {
+        Vector3[] m_positions = new Vector3[0];
+
+        public Color startColor { get; set; } = Color.white;
+        public Color endColor { get; set; } = Color.white;
+        public float startWidth { get; set; } = 1f;
+        public float endWidth { get; set; } = 1f;
+        public bool useWorldSpace { get; set; } = true;
+
+        public int positionCount
+        {
+            get { return m_positions.Length; }
+            set { Array.Resize(ref m_positions, Math.Max(0, value)); }
+        }
+
+        /// <summary>Unity 5.6's name of positionCount.</summary>
+        public int numPositions { get { return positionCount; } set { positionCount = value; } }
+
+        public void SetPosition(int index, Vector3 position) { m_positions[index] = position; }
+        public Vector3 GetPosition(int index) { return m_positions[index]; }
+    }
+
     public class MeshFilter : Component
     {
         public Mesh sharedMesh { get; set; }
@@ -178,6 +201,22 @@ namespace UnityEngine
         public void Apply() { }
     }
 
+    public static class LayerMask
+    {
+        static readonly string[] s_builtin = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+
+        /// <summary>The built-in layers; -1 for any other name, as for a layer the project lacks.</summary>
+        public static int NameToLayer(string layerName)
+        {
+            return string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(s_builtin, layerName);
+        }
+    }
+
+    public class CapsuleCollider : Component
+    {
+        public float radius { get; set; } = 0.5f;
+    }
+
     /// <summary>Immediate-mode drawing; nothing is drawn.</summary>
     public static class GL
     {
@@ -195,5 +234,53 @@ namespace UnityEngine.Rendering
         On = 1,
         TwoSided = 2,
         ShadowsOnly = 3,
+    }
+}
+
+namespace UnityEngine.AI
+{
+    public enum ObstacleAvoidanceType
+    {
+        NoObstacleAvoidance = 0,
+        LowQualityObstacleAvoidance = 1,
+        MedQualityObstacleAvoidance = 2,
+        GoodQualityObstacleAvoidance = 3,
+        HighQualityObstacleAvoidance = 4,
+    }
+
+    /// <summary>A plain agent with no navigation mesh: it keeps its settings, destination and
+    /// stopped state, and wants to move straight toward the destination at its speed.</summary>
+    public class NavMeshAgent : Behaviour
+    {
+        bool m_hasDestination;
+
+        public float speed { get; set; } = 3.5f;
+        public float angularSpeed { get; set; } = 120f;
+        public float acceleration { get; set; } = 8f;
+        public float radius { get; set; } = 0.5f;
+        public ObstacleAvoidanceType obstacleAvoidanceType { get; set; } = ObstacleAvoidanceType.HighQualityObstacleAvoidance;
+        public Vector3 destination { get; private set; }
+        public bool isStopped { get; set; }
+
+        public bool SetDestination(Vector3 target)
+        {
+            destination = target;
+            m_hasDestination = true;
+            return true;
+        }
+
+        public void Stop() { isStopped = true; }
+        public void Resume() { isStopped = false; }
+
+        public Vector3 desiredVelocity
+        {
+            get
+            {
+                if (isStopped || !m_hasDestination) return Vector3.zero;
+                Vector3 to = destination - transform.localPosition;
+                float distance = to.magnitude;
+                return distance < 1e-5f ? Vector3.zero : to * (speed / distance);
+            }
+        }
     }
 }

@@ -262,8 +262,6 @@ namespace UnityEngine
             }
         }
 
-        public int childCount { get { return m_children.Count; } }
-
         public Transform FindChild(string name)
         {
             return m_children.FirstOrDefault(c => c && c.gameObject.name == name);

@@ -11,32 +11,21 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
-        public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static int frameCount { get; private set; }
 
         internal static void Advance(float delta)
         {
-            deltaTime = unscaledDeltaTime = delta;
-            time += delta;
+            deltaTime = delta;
             unscaledTime += delta;
             realtimeSinceStartup += delta;
-            frameCount++;
         }
     }
 
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
         Android = 11,
         LinuxPlayer = 13,
-        LinuxEditor = 16,
     }
 
     /// <summary>The host may set every value here (Unity's own are read-only).</summary>
@@ -73,7 +62,6 @@ namespace UnityEngine
         public static void SetString(string key, string value) { s_values[key] = value; }
         public static void DeleteKey(string key) { s_values.Remove(key); }
         public static void DeleteAll() { s_values.Clear(); }
-        public static void Save() { }
     }
 
     public class TextAsset : Object
@@ -84,7 +72,6 @@ namespace UnityEngine
         public TextAsset(byte[] bytes) { m_bytes = bytes; }
 
         public byte[] bytes { get { return m_bytes; } }
-        public string text { get { return System.Text.Encoding.UTF8.GetString(m_bytes); } }
     }
 
     public static class Resources

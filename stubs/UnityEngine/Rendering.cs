@@ -72,7 +72,6 @@ namespace UnityEngine
     public class MeshFilter : Component
     {
         public Mesh sharedMesh { get; set; }
-        public Mesh mesh { get { return sharedMesh; } set { sharedMesh = value; } }
     }
 
     public class Mesh : Object
@@ -159,13 +158,7 @@ namespace UnityEngine
 
     public enum TextureFormat
     {
-        Alpha8 = 1,
-        ARGB4444 = 2,
-        RGB24 = 3,
         RGBA32 = 4,
-        ARGB32 = 5,
-        RGB565 = 7,
-        RGBA4444 = 13,
     }
 
     public class Texture2D : Texture
@@ -178,11 +171,8 @@ namespace UnityEngine
         {
             this.width = width;
             this.height = height;
-            format = textureFormat;
             m_pixels = new Color32[width * height];
         }
-
-        public TextureFormat format { get; private set; }
 
         /// <summary>Pixels row by row from the bottom row (y = 0), as Unity orders them.</summary>
         public Color32[] GetPixels32() { return (Color32[])m_pixels.Clone(); }
@@ -195,8 +185,6 @@ namespace UnityEngine
         }
 
         public void SetPixel(int x, int y, Color color) { m_pixels[y * width + x] = color; }
-
-        public Color GetPixel(int x, int y) { return m_pixels[y * width + x]; }
 
         public void Apply() { }
     }

@@ -65,14 +65,22 @@ public class F3RawImage
 		return m_pBits != null ? (uint)m_pBits.Length : GetOriginSize();
 	}
 
-	public void UncompressData()
+	/// <summary>
+	/// The bits held, inflated to a new buffer when they are compressed.
+	/// </summary>
+	public byte[] GetUncompressedBits()
 	{
 		if (!m_bCompressed || m_pBits == null) {
-			return;
+			return m_pBits;
 		}
 		byte[] bits = new byte[GetOriginSize()];
 		F3ZipUtil.Inflate(m_pBits, bits);
-		m_pBits = bits;
+		return bits;
+	}
+
+	public void UncompressData()
+	{
+		m_pBits = GetUncompressedBits();
 		m_bCompressed = false;
 	}
 
@@ -103,11 +111,7 @@ public class F3Texture
 		if (image == null || image.GetBits() == null || image.GetWidth() == 0 || image.GetHeight() == 0) {
 			return false;
 		}
-		byte[] bits = image.GetBits();
-		if (image.IsCompressedData()) {
-			bits = new byte[image.GetOriginSize()];
-			F3ZipUtil.Inflate(image.GetBits(), bits);
-		}
+		byte[] bits = image.GetUncompressedBits();
 
 		int count = (int)(image.GetWidth() * image.GetHeight());
 		uint bpp = F3RawImage.GetBytesPerPixel(image.GetPixelFormat());

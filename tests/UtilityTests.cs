@@ -179,9 +179,11 @@ public class UtilityTests
         interval.SetInterval(1);
         Assert.True(interval.NextTimeReached());
         Assert.False(interval.NextTimeReached());
+        // The clock is a float sum of every frame run before: the second frame passes the
+        // one-second mark clearly, the first stays short of it.
         EngineHost.RunFrame(0.5f);
         Assert.False(interval.NextTimeReached());
-        EngineHost.RunFrame(0.5f);
+        EngineHost.RunFrame(0.6f);
         Assert.True(interval.NextTimeReached());
         Assert.False(interval.NextTimeReached());
 
@@ -189,7 +191,7 @@ public class UtilityTests
         waiter.StartCoroutine(waiter.WaitReal());
         EngineHost.RunFrame(0.5f);
         Assert.False(waiter.waited);
-        EngineHost.RunFrame(0.5f);
+        EngineHost.RunFrame(0.6f);
         Assert.True(waiter.waited);
         UnityEngine.Object.DestroyImmediate(waiter.gameObject);
 

@@ -49,7 +49,6 @@ namespace UnityEngine
 
         public Keyframe this[int index] { get { return m_keys[index]; } }
         public int length { get { return m_keys.Count; } }
-        public Keyframe[] keys { get { return m_keys.ToArray(); } }
 
         public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {

@@ -234,7 +234,7 @@ namespace UnityEngine
 
     public sealed class Coroutine { }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Transform m_parent;
         internal readonly List<Transform> m_children = new List<Transform>();
@@ -266,8 +266,6 @@ namespace UnityEngine
         {
             return m_children.FirstOrDefault(c => c && c.gameObject.name == name);
         }
-
-        public IEnumerator GetEnumerator() { return m_children.ToList().GetEnumerator(); }
     }
 
     /// <summary>The host's side of the engine: the frame loop that Unity's player runs.</summary>

@@ -13,28 +13,34 @@ public class LineAndNavTests
     [Fact]
     public void UIDrawLineDrawsTheRevealedPartOfThePathInLocalSpace()
     {
+        var parent = new GameObject("parent");
+        parent.transform.localScale = new Vector3(2, 2, 2);
         var go = new GameObject("line");
+        go.transform.parent = parent.transform;
+        go.transform.localScale = new Vector3(2, 2, 2);
         UIDrawLine draw = go.AddComponent<UIDrawLine>();
         LineRenderer line = go.GetComponent<LineRenderer>();
         go.GetComponent<HOPath>().Points = new[] { new Vector3(0, 0, 0), new Vector3(1, 0, 0), new Vector3(2, 0, 0) };
         try
         {
             EngineHost.RunFrame(0.1f);
+            // The parent's scale is cancelled even where the line's own scale starts equal to it.
+            Assert.Equal(new Vector3(0.5f, 0.5f, 1f), go.transform.localScale);
             Assert.Equal(0, line.numPositions);
             Assert.False(line.useWorldSpace);
             Assert.Equal(("Unlit/Transparent Colored", 3020), (line.sharedMaterial.shader.name, line.sharedMaterial.renderQueue));
 
             draw.vertax = 4;
             draw.slideValue = 1;
-            Assert.Equal(4, line.numPositions);
-            float[] xs = Enumerable.Range(0, 4).Select(i => line.GetPosition(i).x).ToArray();
-            Assert.All(xs.Zip(new[] { 0f, 0.5f, 1f, 1.5f }), p => Assert.Equal(p.Second, p.First, 2));
-            Assert.All(Enumerable.Range(0, 4), i => Assert.Equal(0f, line.GetPosition(i).y, 3));
+            Assert.Equal(5, line.numPositions);
+            float[] xs = Enumerable.Range(0, 5).Select(i => line.GetPosition(i).x).ToArray();
+            Assert.All(xs.Zip(new[] { 0f, 0.5f, 1f, 1.5f, 2f }), p => Assert.Equal(p.Second, p.First, 2));
+            Assert.All(Enumerable.Range(0, 5), i => Assert.Equal(0f, line.GetPosition(i).y, 3));
 
             draw.vertax = 10;
             draw.slideValue = 0.55f;
-            Assert.Equal(5, line.numPositions);
-            Assert.Equal(0.8f, line.GetPosition(4).x, 2);
+            Assert.Equal(6, line.numPositions);
+            Assert.Equal(1f, line.GetPosition(5).x, 2);
             draw.slideValue = 0;
             Assert.Equal(0, line.numPositions);
 
@@ -47,7 +53,7 @@ public class LineAndNavTests
             Assert.Null(go.transform.FindChild("dummyGo"));
             Assert.Empty(UnityEngine.Object.FindObjectsOfType<HOTween>());
         }
-        finally { UnityEngine.Object.DestroyImmediate(go); }
+        finally { UnityEngine.Object.DestroyImmediate(parent); }
     }
 
     [Fact]

@@ -85,8 +85,8 @@ public class UIDrawLine : MonoBehaviour
     }
 
     /// <summary>
-    /// Fraction of the sampled path that is drawn; with vertax 200 and slideValue 0.5, 100
-    /// positions are set.
+    /// Fraction of the sampled path that is drawn; with vertax 200 and slideValue 0.5, the 101
+    /// samples from the start to the middle are set, and slideValue 1 reaches the path's end.
     /// </summary>
     public float slideValue
     {
@@ -186,9 +186,9 @@ public class UIDrawLine : MonoBehaviour
     {
         if (transform.parent == null)
             return;
-        if (gameObject.transform.localScale.x == transform.parent.lossyScale.x)
-            return;
         var scale = 1f / transform.parent.lossyScale.x;
+        if (gameObject.transform.localScale.x == scale)
+            return;
         gameObject.transform.localScale = new Vector3(scale, scale, 1f);
         gameObject.transform.localPosition = new Vector3(0f, 0f, -1);
     }
@@ -340,9 +340,10 @@ public class UIDrawLine : MonoBehaviour
     {
         fvalue = sv;
 
-        // The count is truncated: vertax 200 with slideValue 0.333 gives 66 positions.
-        var count = vertax * fvalue;
-        line.numPositions = (int)count;
+        // The samples up to the fraction sv are drawn: vertax 200 with slideValue 0.333 gives 67
+        // positions (keys 0 to 0.33), and slideValue 1 gives all 201.
+        var count = sv == 0 ? 0 : (int)(vertax * fvalue) + 1;
+        line.numPositions = count;
 
         if (sv == 0)
             return;

@@ -13,12 +13,6 @@ namespace Holoville.HOTween
         Linear = 0,
     }
 
-    public enum PathType
-    {
-        Linear,
-        Curved,
-    }
-
     public class TweenParms
     {
         internal string m_prop;
@@ -77,13 +71,11 @@ namespace Holoville.HOTween.Plugins
         const int SamplesPerSection = 64;
         readonly Vector3[] m_path;
         readonly bool m_isRelative;
-        readonly PathType m_type;
 
-        public PlugVector3Path(Vector3[] path, bool isRelative, PathType pathType)
+        public PlugVector3Path(Vector3[] path, bool isRelative)
         {
             m_path = path;
             m_isRelative = isRelative;
-            m_type = pathType;
         }
 
         /// <summary>Orientation only turns the target; the path is the same.</summary>
@@ -107,12 +99,8 @@ namespace Holoville.HOTween.Plugins
             for (int s = 0; s < n - 1; s++)
             {
                 Vector3 a = s == 0 ? p[0] : p[s - 1], d = s + 2 < n ? p[s + 2] : p[n - 1] + (p[n - 1] - p[n - 2]);
-                int count = m_type == PathType.Linear ? 1 : SamplesPerSection;
-                for (int k = 0; k < count; k++)
-                {
-                    float u = (float)k / count;
-                    samples.Add(m_type == PathType.Linear ? p[s] : CatmullRom(a, p[s], p[s + 1], d, u));
-                }
+                for (int k = 0; k < SamplesPerSection; k++)
+                    samples.Add(CatmullRom(a, p[s], p[s + 1], d, (float)k / SamplesPerSection));
             }
             samples.Add(p[n - 1]);
 
@@ -138,12 +126,11 @@ namespace Holoville.HOTween.Path
     public class HOPath : MonoBehaviour
     {
         public bool IsRelative { get; set; }
-        public PathType PathType { get; set; } = PathType.Curved;
         public Vector3[] Points { get; set; } = { Vector3.zero, new Vector3(1, 0, 0) };
 
         public PlugVector3Path MakePlugVector3Path()
         {
-            return new PlugVector3Path(Points, IsRelative, PathType);
+            return new PlugVector3Path(Points, IsRelative);
         }
     }
 }

@@ -71,25 +71,33 @@ public class F3RuntimeTests
             F3Host.Xml(Convert.ToBase64String(pixels)),
             F3Host.Xml(Convert.ToBase64String(zipped.ToArray()), "Size=\"64\" Compressed=\"1\" CompressedSize=\"" + zipped.ToArray().Length + "\""),
         };
-        foreach (string xml in xmls)
-            foreach (bool compressOnSave in new[] { false, true })
-            {
-                var spr = new F3Sprite();
-                Assert.True(spr.LoadFromString(xml));
-                spr.m_bImageCompress = compressOnSave;
-                var ms = new MemoryStream();
-                Assert.True(spr.WriteSprite(ms));
-                var bin = new F3Sprite();
-                Assert.True(bin.LoadFromBinary(ms.ToArray()));
-                foreach (F3Sprite s in new[] { spr, bin })
-                {
-                    F3Atlas atlas = s.GetAtlas(0);
-                    Texture2D tex = atlas.GetTexture().GetTexture2D();
-                    Assert.Equal((4, 4), (tex.width, tex.height));
-                    Assert.Equal(pixels, tex.GetPixels32().SelectMany(c => new[] { c.r, c.g, c.b, c.a }));
-                    Assert.Same(tex, atlas.GetMaterialDefault().mainTexture);
-                }
-            }
+        // These pixels' zlib form (75 bytes) is larger than the image: kept compressed, the bits
+        // are longer than their Size.
+        try
+        {
+            foreach (var mode in new[] { eImageRetainMode.kImageRetainMode_RawData, eImageRetainMode.kImageRetainMode_CompressedData })
+                foreach (string xml in xmls)
+                    foreach (bool compressOnSave in new[] { false, true })
+                    {
+                        F3Render.s_nDefaultImageRetainMode = mode;
+                        var spr = new F3Sprite();
+                        Assert.True(spr.LoadFromString(xml));
+                        spr.m_bImageCompress = compressOnSave;
+                        var ms = new MemoryStream();
+                        Assert.True(spr.WriteSprite(ms));
+                        var bin = new F3Sprite();
+                        Assert.True(bin.LoadFromBinary(ms.ToArray()));
+                        foreach (F3Sprite s in new[] { spr, bin })
+                        {
+                            F3Atlas atlas = s.GetAtlas(0);
+                            Texture2D tex = atlas.GetTexture().GetTexture2D();
+                            Assert.Equal((4, 4), (tex.width, tex.height));
+                            Assert.Equal(pixels, tex.GetPixels32().SelectMany(c => new[] { c.r, c.g, c.b, c.a }));
+                            Assert.Same(tex, atlas.GetMaterialDefault().mainTexture);
+                        }
+                    }
+        }
+        finally { F3Render.s_nDefaultImageRetainMode = eImageRetainMode.kImageRetainMode_RawData; }
     }
 
     [Fact]

@@ -77,12 +77,12 @@ public static class F3BinHelper {
     }
 
     /// <summary>
-    /// Stores count bytes of buf. An orgSize above count means they are compressed already;
-    /// otherwise they are deflated when compress is set.
+    /// Stores count bytes of buf. An orgSize other than count (the uncompressed size) means they
+    /// are compressed already; otherwise they are deflated when compress is set.
     /// </summary>
     public static bool MakeBinaryDataNode(F3BinNode node, byte[] buf, int offset, int count, bool compress, int orgSize) {
         if (node == null || buf == null || count <= 0) return false;
-        bool compressed = orgSize > count;
+        bool compressed = orgSize != count;
         if (compress && !compressed) {
             byte[] zipped = F3ZipUtil.Deflate(buf, offset, count);
             orgSize = count;

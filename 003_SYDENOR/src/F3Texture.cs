@@ -13,6 +13,7 @@ public class F3RawImage
 	uint m_Width;
 	uint m_Height;
 	bool m_bCompressed;
+	uint m_CompressedSize;
 
 	public static uint GetBytesPerPixel(F3_PIXELFORMAT format)
 	{
@@ -25,7 +26,7 @@ public class F3RawImage
 
 	/// <summary>
 	/// Sets format and size; the bits are handed in later through m_pBits. A compressedSize above
-	/// zero means those bits will stay compressed.
+	/// zero means those bits will stay compressed, and is their byte count until they are handed in.
 	/// </summary>
 	public void CreateEmptyDataNoAlloc(F3_PIXELFORMAT format, uint width, uint height, int pitch, uint compressedSize)
 	{
@@ -33,6 +34,7 @@ public class F3RawImage
 		m_Width = width;
 		m_Height = height;
 		m_bCompressed = compressedSize > 0;
+		m_CompressedSize = compressedSize;
 		m_pBits = null;
 	}
 
@@ -58,10 +60,14 @@ public class F3RawImage
 	}
 
 	/// <summary>
-	/// The byte count of the bits held, or of the uncompressed image before any are.
+	/// The byte count of the bits held, or before any are, of the compressed bits to come or else
+	/// of the uncompressed image.
 	/// </summary>
 	public uint GetBitsSize()
 	{
+		if (m_pBits == null && m_bCompressed) {
+			return m_CompressedSize;
+		}
 		return m_pBits != null ? (uint)m_pBits.Length : GetOriginSize();
 	}
 

@@ -94,6 +94,23 @@ public class F3PlaybackTests
             F3Animation.SetGlobalSoundCallback(prev);
             Assert.Equal(new[] { "hit.wav" }, taken);
             Assert.Equal(new[] { "10 script ev hello 3 400" }, events);
+
+            // Windows are [prev, now) across the loop's end too: 2.5 s to 3.25 s ends on the
+            // sound (250 ms into the pass) and leaves it out; 3.25 s to 4.125 s starts on it.
+            events.Clear();
+            frame = 11;
+            Frame(ani, 0.75f);
+            frame = 12;
+            Frame(ani, 0.875f);
+            Assert.Equal(new[] { "12 sound hit.wav 80", "12 script ev hello 3 400" }, events);
+            // The script query takes the same range: a window that wraps from the script's time
+            // (400 ms) holds it, one that wraps to it does not.
+            F3XSprAni xani = SpriteAni("multi");
+            var query = new XQUERYMSCENE_SCRIPT();
+            query.Reset();
+            Assert.True(xani.QueryMSceneScript(ref query, 0, 2400, 3100));
+            query.Reset();
+            Assert.False(xani.QueryMSceneScript(ref query, 0, 1700, 2400));
         }
         finally
         {

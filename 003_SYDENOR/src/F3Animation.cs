@@ -370,7 +370,7 @@ public class F3Animation : MonoBehaviour {
 			if (currentTime < 0.0f)
 				currentTime = 0.0f;
 			
-			// Times are whole milliseconds; the window is (prev, now], e.g. 1.2345 s to 1.25 s
+			// Times are whole milliseconds; the window is [prev, now), e.g. 1.2345 s to 1.25 s
 			// queries 1234 to 1250.
 			uint prevTime = (uint)(mPrevTime * 1000.0f);
 			uint nowTime = (uint)(currentTime * 1000.0f);

@@ -653,11 +653,11 @@ public class F3XSprAni
             {
                 bool bInRange;
                 // After wrapping, starttime > endtime means the window crosses the end of the
-                // cycle. A track then counts when Delay > starttime or Delay <= endtime. With
-                // TotPlayTime 1000, a window of 900..1100 becomes 900..100 and matches delays 950
-                // and 50.
+                // cycle. A track then counts when Delay >= starttime or Delay < endtime, the same
+                // half-open range as a plain window. With TotPlayTime 1000, a window of 900..1100
+                // becomes 900..100 and matches delays 900, 950 and 50, but not 100.
                 if (bLoop)
-                    bInRange = !(pTrack.Delay <= starttime && pTrack.Delay > endtime);
+                    bInRange = !(pTrack.Delay < starttime && pTrack.Delay >= endtime);
                 else
                     bInRange = !(pTrack.Delay < starttime || pTrack.Delay >= endtime);
 
@@ -706,7 +706,7 @@ public class F3XSprAni
             {
                 bool bInRange;
                 if (bLoop)
-                    bInRange = !(pTrack.Delay <= starttime && pTrack.Delay > endtime);
+                    bInRange = !(pTrack.Delay < starttime && pTrack.Delay >= endtime);
                 else
                     bInRange = !(pTrack.Delay < starttime || pTrack.Delay >= endtime);
 

@@ -26,7 +26,8 @@ public class F3RawImage
 
 	/// <summary>
 	/// Sets format and size; the bits are handed in later through m_pBits. A compressedSize above
-	/// zero means those bits will stay compressed, and is their byte count until they are handed in.
+	/// zero means those bits will stay compressed, and is their byte count until they are handed
+	/// in.
 	/// </summary>
 	public void CreateEmptyDataNoAlloc(F3_PIXELFORMAT format, uint width, uint height, int pitch, uint compressedSize)
 	{
@@ -65,10 +66,10 @@ public class F3RawImage
 	/// </summary>
 	public uint GetBitsSize()
 	{
-		if (m_pBits == null && m_bCompressed) {
-			return m_CompressedSize;
+		if (m_pBits != null) {
+			return (uint)m_pBits.Length;
 		}
-		return m_pBits != null ? (uint)m_pBits.Length : GetOriginSize();
+		return m_bCompressed ? m_CompressedSize : GetOriginSize();
 	}
 
 	/// <summary>

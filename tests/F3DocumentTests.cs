@@ -60,6 +60,12 @@ public class F3DocumentTests
         Assert.Equal((1.5f, -2f, 1f, 2f, 3f), (v2.x, v2.y, v3.x, v3.y, v3.z));
         Assert.Equal((1f, 2f, 3f, 4f), (f.origin.x, f.origin.y, f.size.width, f.size.height));
         Assert.Null(helper.ReadDataNode("i", out string _));
+        // Data keeps its '.' decimals under a culture that writes a comma.
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        helper.ReadDataNode("d", out double dComma);
+        helper.ReadDataNode("v2", out Vec2 v2Comma);
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        Assert.Equal((2.5, 1.5f), (dComma, v2Comma.x));
 
         Assert.Throws<F3XmlException>(() => new F3XmlDocument("text<Root/>"));
         Assert.Throws<F3XmlException>(() => new F3XmlDocument("<Root a=1/>"));
@@ -75,7 +81,10 @@ public class F3DocumentTests
         F3BinNode child = root.AddSubNode(new F3BinNode("child"));
         child.SetValueBinary(new byte[] { 9, 8, 7 });
         child.AddAttribute(new F3BinAttrib(300u)).SetValueInt16(-300);
+        root.AddSubNode(new F3BinNode(7u)).SetValueInt32(7);
+        root.AddSubNode(new F3BinNode("last"));
         root.AddAttribute(new F3BinAttrib("b")).SetValueBool(true);
+        root.AddAttribute(new F3BinAttrib(9u)).SetValueInt32(9);
         root.AddAttribute(new F3BinAttrib("i8")).SetValueInt8(-8);
         root.AddAttribute(new F3BinAttrib("i32")).SetValueInt32(-70000);
         root.AddAttribute(new F3BinAttrib("i64")).SetValueInt64(-1L << 40);
@@ -100,6 +109,17 @@ public class F3DocumentTests
             Assert.True(back.Parse(bytes, headerless));
             F3BinNode r = back.GetRoot();
             Assert.True(r.IsEqualName("Root"));
+            // A parsed document, numeric names included, writes back as it was read.
+            var again = new MemoryStream();
+            Assert.True(back.Write(again, headerless));
+            Assert.Equal(bytes, again.ToArray());
+            // The same name asked for twice in a row is found both times.
+            foreach (Func<F3BinBase> ask in new Func<F3BinBase>[] { () => r.GetSubNode("child"), () => r.GetSubNode(7u), () => r.GetAttribute("b"), () => r.GetAttribute(9u) })
+            {
+                F3BinBase found = ask();
+                Assert.NotNull(found);
+                Assert.Same(found, ask());
+            }
             Assert.Equal("rootText", r.GetValueString());
             Assert.Equal(new byte[] { 9, 8, 7 }, F3BinHelper.SubNode(r, "child").GetValueBinary());
             Assert.Equal(-300, F3BinHelper.Attribute(F3BinHelper.SubNode(r, "child"), 300u).GetValueInt16());
@@ -136,6 +156,15 @@ public class F3DocumentTests
         badVersion[8] = 1;
         Assert.False(new F3BinDocument().Parse(badVersion));
         Assert.False(new F3BinDocument().Parse(wrong.ToArray().Take(40).ToArray()));
+        // A four-byte string length with every bit set is refused, not read as -1.
+        var big = new F3BinDocument();
+        big.CreateRoot("Root").SetValueString(new string('s', 70000));
+        var bigStream = new MemoryStream();
+        big.Write(bigStream);
+        byte[] bigBytes = bigStream.ToArray();
+        int at = Enumerable.Range(0, bigBytes.Length - 4).First(k => bigBytes[k] == 14 && BitConverter.ToInt32(bigBytes, k + 1) == 70000);
+        for (int k = 1; k <= 4; k++) bigBytes[at + k] = 0xFF;
+        Assert.False(new F3BinDocument().Parse(bigBytes));
     }
 
     [Fact]
@@ -164,6 +193,10 @@ public class F3DocumentTests
         Assert.Equal(0, clipper.TestClipPoint4(Quad(-1, -1, 1, 1)));
         Assert.Equal(1, clipper.TestClipPoint4(Quad(20, 20, 22, 22)));
         Assert.Equal(1, clipper.TestClipPoint4(Quad(5, 5, 6, 6)));
+        // Swapping the axes mirrors with zero diagonal terms; the clip lines still face inward.
+        var swapped = new F3ClipperStack();
+        swapped.PushClipper(clip, new Mat3(0, 1, 0, 1, 0, 0, 0, 0, 1));
+        Assert.Equal(0, swapped.GetClipper().TestClipPoint4(Quad(-1, -1, 1, 1)));
 
         Vec2[] crossing = Quad(0, -1, 10, 1);
         Assert.Equal(3, clipper.TestClipPoint4(crossing));

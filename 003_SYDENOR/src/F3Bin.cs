@@ -75,7 +75,7 @@ public class F3BinNode : F3BinBase {
             }
         }
 
-        for(int i=0;i<lastFoundNode-1;i++){
+        for(int i=0;i<lastFoundNode;i++){
             if(subNodes[i].IsEqualName(name)){
                 lastFoundNode = i;
                 return subNodes[i];
@@ -99,7 +99,7 @@ public class F3BinNode : F3BinBase {
             }
         }
 
-        for(int i=0;i<lastFoundNode-1;i++){
+        for(int i=0;i<lastFoundNode;i++){
             if(subNodes[i].IsEqualName(name)){
                 lastFoundNode = i;
                 return subNodes[i];
@@ -129,7 +129,7 @@ public class F3BinNode : F3BinBase {
                 return attributes[i];
             }
         }
-        for(int i=0;i<lastFoundAttr-1;++i){
+        for(int i=0;i<lastFoundAttr;++i){
             if(attributes[i].IsEqualName(name)) {
                 lastFoundAttr = i;
                 return attributes[i];
@@ -152,7 +152,7 @@ public class F3BinNode : F3BinBase {
                 return attributes[i];
             }
         }
-        for(int i=0;i<lastFoundAttr-1;++i){
+        for(int i=0;i<lastFoundAttr;++i){
             if(attributes[i].IsEqualName(name)) {
                 lastFoundAttr = i;
                 return attributes[i];

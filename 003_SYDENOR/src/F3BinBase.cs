@@ -168,8 +168,9 @@ public class F3BinBase
         else
             return false;
 
-        // The check covers the payload and, for strings and binaries, the terminator byte.
-        if (!HasBytes(data, p, (long)l + (offsetRead ? 1 : 0)))
+        // The check covers the payload and, for strings and binaries, the terminator byte. A
+        // four-byte length above int.MaxValue reads as negative and is refused.
+        if (l < 0 || !HasBytes(data, p, (long)l + (offsetRead ? 1 : 0)))
             return false;
 
         _value.type = type;
@@ -390,8 +391,8 @@ public class F3BinBase
 
     /// <summary>
     /// Writes the type byte. An inline name is followed by its bytes from offsetOrName and a zero
-    /// terminator. Numeric names are written from offset 0 of data, which is the layout
-    /// SetName(uint) builds.
+    /// terminator. A numeric name is written from its value in offsetOrName, because a parsed
+    /// name's data is the whole document buffer.
     /// </summary>
     public bool WriteName(Stream stream)
     {
@@ -403,12 +404,15 @@ public class F3BinBase
                 if (_name.data == null) return false;
                 bool offsetPass = false;
                 int offset = 0;
+                byte[] nameData = _name.data;
                 if ((int)_name.type <= 100)
                 {
                     offset = (int)_name.offsetOrName;
                     offsetPass = true;
                 }
-                stream.Write(_name.data, offset, _name.length);
+                else
+                    nameData = BitConverter.GetBytes(_name.offsetOrName);
+                stream.Write(nameData, offset, _name.length);
                 if (offsetPass)
                     stream.WriteByte(0);
             }

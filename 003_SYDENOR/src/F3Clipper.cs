@@ -49,10 +49,9 @@ public class F3Clipper2D
 		m_ClipQuad = clipQuad;
 		m_ClipQuad.Transform(mat);
 		
-		// A negative product of the diagonal scale terms means one axis is mirrored, which
-		// reverses the winding of the quad edges; flipping the lines keeps their inside side
-		// facing the quad.
-		bool bFlip = mat._11 * mat._22 < 0;
+		// A negative determinant of the 2x2 part means one axis is mirrored, which reverses the
+		// winding of the quad edges; flipping the lines keeps their inside side facing the quad.
+		bool bFlip = mat._11 * mat._22 - mat._12 * mat._21 < 0;
 		
 		m_ClipLine[0].SetLineEquation(m_ClipQuad.vecLB, m_ClipQuad.vecRB);
 		m_ClipLine[1].SetLineEquation(m_ClipQuad.vecRB, m_ClipQuad.vecRT);

@@ -132,7 +132,7 @@ internal struct F3LineEquat2D
         if (nb == 0)
         {
             for (i = 0; i < 3; i++) { if (frontTri != null) frontTri.Add(inTri[i]); }
-            return PT_BACK;
+            return PT_FRONT;
         }
         if (nf == 0)
         {
@@ -202,7 +202,7 @@ internal struct F3LineEquat2D
         if (nb == 0) // 没有位于 back 的点，所以该三角形在 front 一侧
         {
             for (i = 0; i < 3; i++) { if (frontTri != null) frontTri.Add(inTri[i]); if (frontTex != null) frontTex.Add(inTex[i]); }
-            return PT_BACK;
+            return PT_FRONT;
         }
         if (nf == 0) // 没有位于 front 的点，所以该三角形在 back 一侧
         {
@@ -400,7 +400,8 @@ internal struct F3BSphere2D
     }
     /// <summary>
     /// Only the two opposite corners of the enclosing square are transformed, and the result is
-    /// rebuilt from them.
+    /// rebuilt from them: the corners lie sqrt(2) radii from the centre, so half their distance is
+    /// divided by sqrt(2).
     /// </summary>
     public void Transform(Mat3 mat)
     {
@@ -409,7 +410,7 @@ internal struct F3BSphere2D
         Max.Transform(mat); Min.Transform(mat);
         Center.x = Min.x + (Max.x - Min.x) * 0.5f;
         Center.y = Min.y + (Max.y - Min.y) * 0.5f;
-        Radius = (Max - Center).Length();
+        Radius = (Max - Center).Length() / Mathf.Sqrt(2f);
     }
 };
 

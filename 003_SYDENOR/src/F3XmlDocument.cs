@@ -36,7 +36,11 @@ public class F3XmlDocument : F3XmlBase
 			}
 			else if (xmlString[index] == '!')
 			{	
-				// If the next character is a bang we assume a comment.
+				// If the next character is a bang we assume a comment. A comment runs to "-->", so
+				// a '>' inside it does not end it.
+				if (string.CompareOrdinal(xmlString, index, "!--", 0, 3) == 0)
+					while (string.CompareOrdinal(xmlString, index, "-->", 0, 3) != 0)
+						index++;
 				while (xmlString[index] != '>')
 				{
 					index++;

@@ -351,9 +351,9 @@ public class F3XmlHelper
             return 0;
         }
 
-        // The text is parsed as a signed int and then cast, so "-1" becomes 4294967295 and values
-        // above int.MaxValue throw.
-        return (uint)Convert.ToInt32(att.Value);
+        // The text is parsed as a long and then cast, so "-1" becomes 4294967295 and
+        // "4294967295" reads as itself.
+        return (uint)Convert.ToInt64(att.Value);
     }
 
     /// @brief  辅助函数 : 获得布尔属性
@@ -379,9 +379,8 @@ public class F3XmlHelper
             return 0;
         }
 
-        // Convert.ToSingle parses using the current culture, so the decimal separator depends on
-        // the thread culture.
-        return Convert.ToSingle(att.Value);
+        // Data files write a '.' decimal separator whatever the device's culture.
+        return Convert.ToSingle(att.Value, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     /// @brief  辅助函数 : 获得浮点属性
@@ -393,7 +392,7 @@ public class F3XmlHelper
             return 0;
         }
 
-        return Convert.ToDouble(att.Value);
+        return Convert.ToDouble(att.Value, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     /// @brief  辅助函数 : 获得字符串属性

@@ -65,6 +65,12 @@ public class F3PlaybackTests
         Assert.Equal((1f, 1), (once.deltaTime, ended.Count));
         Assert.True(once.isEndOfClip);
         UnityEngine.Object.DestroyImmediate(once.gameObject);
+
+        // A key split halfway from a mirrored key (anchor off centre) keeps the blended position;
+        // drawing the new key adds the mirror offset once.
+        var mirrored = new F3Sprite();
+        mirrored.LoadFromString(F3Host.Xml(idleKeys: F3Host.IdleKeys.Replace("Rx=\"10\"", "Rx=\"10\" Mirror=\"1\"")).Replace("x=\"1\" y=\"1\"", "x=\"0\" y=\"0\""));
+        Assert.Equal(20f, mirrored.GetXSprAni().GetLayerPt(0, 0).SpawnInterpolKeyframe(250).Rx);
     }
 
     [Fact]

@@ -48,6 +48,17 @@ public class F3RuntimeTests
         Assert.True(fromFile.LoadFile(file));
         SameContents(xml, fromFile);
 
+        // Loading again into the same sprite replaces its multiscenes, from XML and from a binary
+        // list with none: one added next is found at the index it is given.
+        Assert.True(fromFile.LoadFromString(F3Host.Xml()));
+        F3XMultiScene again = fromFile.GetXSprAni().m_MultiScene;
+        Assert.Equal("added", again.GetMScenePt(again.AddMScene("added")).MSceneName);
+        xml.GetXSprAni().m_MultiScene.Destroy();
+        var none = new MemoryStream();
+        Assert.True(xml.WriteSprite(none));
+        Assert.True(fromFile.LoadFromBinary(none.ToArray()));
+        Assert.Equal("added", again.GetMScenePt(again.AddMScene("added")).MSceneName);
+
         F3Sprite first = F3Sprite.CreateFromResource("cached");
         F3Sprite second = F3Sprite.CreateFromResource("cached");
         Assert.NotNull(first);

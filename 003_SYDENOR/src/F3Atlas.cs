@@ -359,6 +359,9 @@ public class F3Atlas
 		// Create new texture and copy rawimage data to it (this will perform blend of alpha channel)
 		m_pTexture = new F3Texture();
 		bool bretVal = m_pTexture.CreateFromRawImage(m_pRawImage, false, false, false);
+		// A texture that failed is not kept, so GetTexture returns null and tries again.
+		if (!bretVal)
+			m_pTexture = null;
 
 		// In managed raw data mode the raw image is dropped after a successful build; afterwards
 		// GetRawImage returns null and WriteAtlasToBin fails.

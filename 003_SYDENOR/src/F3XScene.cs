@@ -148,15 +148,14 @@ public class F3XScene
 		}
 
 		TotSceneNum = 0;
+		ppScene.Clear();
 
-		// TotSceneNum has already been reset, so a version mismatch leaves the scene count at 0
-		// while the old list entries remain.
+		// The count and the list have already been reset, so a version mismatch leaves no scenes.
 		if (SceneVer != XSCENE_VERSION)
 		{
 			return false;
 		}
 		
-		ppScene.Clear();
 		ppScene.Capacity = loadTotSceneNum;
 
 		rsNode = rsNode["XSceneData"]; // XSCeneData는 foreach로 돌기 때문에 재대입.
@@ -218,13 +217,13 @@ public class F3XScene
 		}
 		
 		TotSceneNum = 0;
+		ppScene.Clear();
 		
 		if (SceneVer != XSCENE_VERSION)
 		{
 			return false;
 		}
 		
-		ppScene.Clear();
 		ppScene.Capacity = tSceneNum;
 		
 		for (int i = 0; i < tSceneNum; i++)
@@ -1514,6 +1513,13 @@ public class XLayerData
 		pKey.UserVal = 0;
 		pKey.Rx = tmpDesc.xp;
 		pKey.Ry = tmpDesc.yp;
+		// xp and yp already hold the mirror offset, which the copied Mirror flag adds again when
+		// the new key is drawn, so it is taken off here.
+		F3SHEETINFO sheetInfo = GetParentXSprAni().GetSprite().GetSheetBySprNo(pMotherKey.SprNo).m_SheetInfo;
+		if (pMotherKey.Mirror == 1)
+			pKey.Rx -= sheetInfo.orgWidth - (sheetInfo.anchorPoint.x * 2);
+		if (pMotherKey.Mirror == 2)
+			pKey.Ry -= sheetInfo.orgHeight - (sheetInfo.anchorPoint.y * 2);
 		pKey.Grade = tmpDesc.grade;
 		pKey.Color = tmpDesc.color;
 		// Scale is recovered from the drawn size over the sheet size, e.g. width 96 over orgWidth

@@ -214,10 +214,10 @@ public class F3XMultiScene
 		{
 			return true;
 		}
-		// Reached only when the XML declares a non-zero count; the count is reset before the
-		// version check, yet ppMScene is never cleared here, so entries from an earlier load stay
-		// in the list while TotMSceneNum restarts from zero.
+		// Reached only when the XML declares a non-zero count; the list and the count are reset
+		// together before the version check, so they stay in step.
 		this.TotMSceneNum = 0;
+		this.ppMScene.Clear();
 		if (this.MSceneVer != 101)
 		{
 			return false;
@@ -263,9 +263,10 @@ public class F3XMultiScene
 		{
 			return false;
 		}
-		// The count is reset before anything else, so an empty list still leaves TotMSceneNum at
-		// zero.
+		// The list and the count are reset before anything else, so an empty list still leaves
+		// TotMSceneNum at zero with no entries left over.
 		this.TotMSceneNum = 0;
+		this.ppMScene.Clear();
 		this.MSceneVer = F3BinHelper.Attribute(f3BinNode, "MSceneVer").GetValueInt32(0);
 		// In the binary form the entry count is the number of sub-nodes, so there is no separate
 		// count to disagree with.
@@ -278,7 +279,6 @@ public class F3XMultiScene
 		{
 			return false;
 		}
-		this.ppMScene.Clear();
 		this.ppMScene.Capacity = num;
 		for (int i = 0; i < num; i++)
 		{

@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Runtime.Loader;
 using UnityEngine;
 using Xunit;
 
@@ -7,7 +9,8 @@ public class FilePrefsTests
     static readonly string Dir = Path.Combine(Fixture.Root, "Prefs");
     static string FileName => Path.Combine(Dir, "filePrefs.fps");
 
-    // FilePrefs starts once per process: with no file, it copies the listed PlayerPrefs keys.
+    // FilePrefs starts once per process: with no file, it copies the listed PlayerPrefs keys. A key
+    // it did not copy is read from PlayerPrefs, as HasKey finds it there.
     static readonly (bool hadFile, string listed, string notListed) FirstStart = Start();
 
     static (bool, string, string) Start()
@@ -16,7 +19,12 @@ public class FilePrefsTests
         Application.persistentDataPath = Dir;
         PlayerPrefs.SetString("LanguageCode", "KR");
         PlayerPrefs.SetString("NotListed", "x");
-        return (File.Exists(FileName), FilePrefs.GetString("LanguageCode"), FilePrefs.GetString("NotListed"));
+        bool hadFile = File.Exists(FileName);
+        FilePrefs.HasKey("LanguageCode");
+        PlayerPrefs.SetString("LanguageCode", "EN");
+        var seen = (hadFile, FilePrefs.GetString("LanguageCode"), FilePrefs.GetString("NotListed"));
+        PlayerPrefs.SetString("LanguageCode", "KR");
+        return seen;
     }
 
     public FilePrefsTests()
@@ -24,7 +32,7 @@ public class FilePrefsTests
         Fixture.EditMode();
         Directory.CreateDirectory(Dir);
         Application.persistentDataPath = Dir;
-        Assert.Equal((false, "KR", ""), FirstStart);
+        Assert.Equal((false, "KR", "x"), FirstStart);
     }
 
     static (int count, string[] pairs) ReadFile()
@@ -54,7 +62,7 @@ public class FilePrefsTests
 
         FilePrefs.Save();
         Assert.Equal(3, ReadFile().count);
-        Assert.Equal(new[] { "level", "7", "volume", 0.5f.ToString(), "name", "kim" }, ReadFile().pairs);
+        Assert.Equal(new[] { "level", "7", "volume", "0.5", "name", "kim" }, ReadFile().pairs);
 
         FilePrefs.DeleteKey("level");
         Assert.False(FilePrefs.HasKey("level"));
@@ -64,6 +72,13 @@ public class FilePrefsTests
         Assert.False(File.Exists(FileName));
         Assert.False(PlayerPrefs.HasKey("NotListed"));
         Assert.False(FilePrefs.HasKey("name"));
+
+        // A start over a file cut short keeps the entries read before the cut; a fresh copy of the
+        // game's assembly gives FilePrefs that start.
+        File.WriteAllBytes(FileName, new byte[] { 2, 0, 0, 0, 1, (byte)'a', 1, (byte)'1', 1, (byte)'b' });
+        Type fresh = new AssemblyLoadContext("start", true).LoadFromAssemblyPath(typeof(FilePrefs).Assembly.Location).GetType("FilePrefs");
+        Assert.Equal("1", fresh.GetMethod("GetString", new[] { typeof(string) }).Invoke(null, new object[] { "a" }));
+        File.Delete(FileName);
     }
 
     [Fact]

@@ -26,16 +26,24 @@ public static class FilePrefs
 			FileStream fs = File.Open(Application.persistentDataPath + "/" + filename, FileMode.Open);
 			BinaryReader bw = new BinaryReader(fs);
 			
-			// The layout must match Save: an Int32 count, then that many key and value strings.
-			int num = bw.ReadInt32();
-			for (int i = 0; i < num; i++)
+			try
 			{
-				string key = bw.ReadString();
-				string value = bw.ReadString();
-				
-				// Add throws on a repeated key. Save writes from the dictionary, so each key
-				// appears once.
-				dicFilePrefs.Add(key, value);
+				// The layout must match Save: an Int32 count, then that many key and value strings.
+				int num = bw.ReadInt32();
+				for (int i = 0; i < num; i++)
+				{
+					string key = bw.ReadString();
+					string value = bw.ReadString();
+					
+					// Add throws on a repeated key. Save writes from the dictionary, so each key
+					// appears once.
+					dicFilePrefs.Add(key, value);
+				}
+			}
+			catch(Exception e)
+			{
+				// A truncated or corrupt file keeps the entries read before the fault.
+				Debug.Log(e);
 			}
 			bw.Close();
 		}
@@ -50,6 +58,7 @@ public static class FilePrefs
                 XmlReader reader = XmlReader.Create(path);
                 XmlDocument document = new XmlDocument();
                 document.Load(reader);
+                reader.Close();
     
                 XmlNodeList nodeList = document.SelectNodes("map");
                 foreach(XmlNode node in nodeList)
@@ -69,7 +78,7 @@ public static class FilePrefs
                         else if (child.Name.Contains("float"))
                         {
                             string name = (child as XmlElement).GetAttribute("name");
-                            SetFloat(name, float.Parse((child as XmlElement).GetAttribute("value")));
+                            SetFloat(name, float.Parse((child as XmlElement).GetAttribute("value"), System.Globalization.CultureInfo.InvariantCulture));
                         }
                     }
                 }
@@ -199,14 +208,14 @@ public static class FilePrefs
 		string tempvalue = String.Empty;
 		if(dicFilePrefs.ContainsKey(key) &&dicFilePrefs.TryGetValue(key,out tempvalue))
 		{
-			if( float.TryParse(tempvalue,out defaultValue))
+			if( float.TryParse(tempvalue, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out defaultValue))
 				return defaultValue;
 			else
 				return 0F;
 		}
 		else
 		{
-			return defaultValue;
+			return PlayerPrefs.GetFloat(key, defaultValue);
 		}
 	}
 	
@@ -227,7 +236,7 @@ public static class FilePrefs
 		}
 		else
 		{
-			return defaultValue;
+			return PlayerPrefs.GetInt(key, defaultValue);
 		}
 	}
 
@@ -244,7 +253,8 @@ public static class FilePrefs
 			return getvalue;
 		}else
 		{
-			return defaultValue;
+			// Like HasKey, keys that were never copied over are read from PlayerPrefs.
+			return PlayerPrefs.GetString(key, defaultValue);
 		}
 	}
 
@@ -306,17 +316,17 @@ public static class FilePrefs
 			{
 				// Only a real change marks the store dirty, so setting the same value again causes
 				// no save.
-				if(value != float.Parse(tempvalue))
+				if(value != float.Parse(tempvalue, System.Globalization.CultureInfo.InvariantCulture))
 				{
 					changeValue = true;
-					dicFilePrefs[key] = value.ToString();
+					dicFilePrefs[key] = value.ToString("R", System.Globalization.CultureInfo.InvariantCulture);
 				}
 			}
 				
 		}else
 		{
 			changeValue = true;
-			dicFilePrefs.Add(key, value.ToString());
+			dicFilePrefs.Add(key, value.ToString("R", System.Globalization.CultureInfo.InvariantCulture));
 		}
 	}
 	

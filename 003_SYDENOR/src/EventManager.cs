@@ -660,6 +660,9 @@ public class EventManager {
                     // ((Object)null).ToString()   => "null"   null被转换成字符串
                     // ((object)null).ToString()   => 抛出空引用异常  不能对空对象操作
                     delegateList.Add(d);
+                } else {
+                    // A listener whose object was destroyed is removed after the broadcast.
+                    needRemoveList.Add(d);
                 }
             }
 
@@ -708,6 +711,8 @@ public class EventManager {
                     // ((Object)null).ToString()   => "null"   null被转换成字符串
                     // ((object)null).ToString()   => 抛出空引用异常  不能对空对象操作
                     delegateList.Add(d);
+                } else {
+                    needRemoveList.Add(d);
                 }
             }
 
@@ -753,6 +758,8 @@ public class EventManager {
                     // ((Object)null).ToString()   => "null"   null被转换成字符串
                     // ((object)null).ToString()   => 抛出空引用异常  不能对空对象操作
                     delegateList.Add(d);
+                } else {
+                    needRemoveList.Add(d);
                 }
             }
 
@@ -791,6 +798,8 @@ public class EventManager {
                     // ((Object)null).ToString()   => "null"   null被转换成字符串
                     // ((object)null).ToString()   => 抛出空引用异常  不能对空对象操作
                     delegateList.Add(d);
+                } else {
+                    needRemoveList.Add(d);
                 }
             }
 
@@ -833,6 +842,8 @@ public class EventManager {
                     // ((Object)null).ToString()   => "null"   null被转换成字符串
                     // ((object)null).ToString()   => 抛出空引用异常  不能对空对象操作
                     delegateList.Add(d);
+                } else {
+                    needRemoveList.Add(d);
                 }
             }
 
@@ -884,6 +895,8 @@ public class EventManager {
                     // ((Object)null).ToString()   => "null"   null被转换成字符串
                     // ((object)null).ToString()   => 抛出空引用异常  不能对空对象操作
                     delegateList.Add(d);
+                } else {
+                    needRemoveList.Add(d);
                 }
             }
 
@@ -934,6 +947,8 @@ public class EventManager {
                     // ((Object)null).ToString()   => "null"   null被转换成字符串
                     // ((object)null).ToString()   => 抛出空引用异常  不能对空对象操作
                     delegateList.Add(d);
+                } else {
+                    needRemoveList.Add(d);
                 }
             }
 
@@ -979,6 +994,8 @@ public class EventManager {
                     // ((Object)null).ToString()   => "null"   null被转换成字符串
                     // ((object)null).ToString()   => 抛出空引用异常  不能对空对象操作
                     delegateList.Add(d);
+                } else {
+                    needRemoveList.Add(d);
                 }
             }
 
@@ -1025,6 +1042,8 @@ public class EventManager {
                     // ((Object)null).ToString()   => "null"   null被转换成字符串
                     // ((object)null).ToString()   => 抛出空引用异常  不能对空对象操作
                     delegateList.Add(d);
+                } else {
+                    needRemoveList.Add(d);
                 }
             }
 

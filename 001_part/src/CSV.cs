@@ -516,7 +516,7 @@ public static class CSV
     {
         int sheetNum = GetSheetNumber(sheet);
         if (sheetNum >= 0)
-            Load(sheetNum, sheet.ToString());
+            Load(sheetNum, _sheetInfo[sheetNum].sheetName);
     }
 
     private static void Load(int sheetNum, string sheetName)
@@ -698,6 +698,6 @@ public static class CSV
     [Conditional("SA_DEV_LOG")]
     public static void LogError(string message)
     {
-        UnityEngine.Debug.LogWarning(message);
+        UnityEngine.Debug.LogError(message);
     }
 }

@@ -19,9 +19,9 @@ public class CSVAdapter
         {
             if (Application.isPlaying)
                 Debug.LogWarning("CSVAdapter : Unlinked Resource loader!!!, call SetResourceLoaderFunc()");
-            // With no delegate registered, this falls back to Resources.Load. The warning appears
-            // only in play mode.
-            return Resources.Load(fileName) as TextAsset;
+            // With no delegate registered, this falls back to Resources.Load, which takes the path
+            // without its extension. The warning appears only in play mode.
+            return Resources.Load(System.IO.Path.ChangeExtension(fileName, null)) as TextAsset;
         }
 
         // as yields null when the loaded object is not a TextAsset.

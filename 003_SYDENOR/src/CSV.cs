@@ -26,7 +26,7 @@ public class CSVAdapter
         {
 			if (Application.isPlaying)
 	            Debug.LogWarning("CSVAdapter : Unlinked Resource loader!!!, call SetResourceLoaderFunc()");
-            return (TextAsset)Resources.Load(fileName);
+            return (TextAsset)Resources.Load(System.IO.Path.ChangeExtension(fileName, null));
         }
 
         return (TextAsset)m_ResourceLoaderFunc(fileName);
@@ -400,7 +400,7 @@ public static class CSV
 
     public static int GetMaxRow(int sheetNum)
     {
-        if (sheetNum >= 0 && sheetNum < Table.Length)
+        if (sheetNum >= 0 && sheetNum < Table.Length && Table[sheetNum] != null)
             return Table[sheetNum].GetRow();
         return 0;
     }
@@ -630,7 +630,7 @@ public static class CSV
     {
         var curLocale = LanguageUtility.GetLanguageCode();
         for (var i = 0; i < _sheetInfo.Length; i++)
-            if (!Application.isPlaying || (_sheetInfo[i] != null) && (!_sheetInfo[i].loaded || _sheetInfo[i].locale != curLocale))
+            if ((_sheetInfo[i] != null) && (!Application.isPlaying || !_sheetInfo[i].loaded || _sheetInfo[i].locale != curLocale))
                 Load(i, _sheetInfo[i].sheetName);
     }
 
@@ -788,7 +788,7 @@ public static class CSV
             return;
 
         LogQueue.Enqueue(message);
-        Debug.LogWarning(message);
+        Debug.LogError(message);
     }
 
 	[System.Diagnostics.Conditional("SA_DEV_DEBUG")]

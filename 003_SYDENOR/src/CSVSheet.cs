@@ -708,7 +708,8 @@ public class CSVSheet
 
             writer.WriteObjectEnd();
 
-            // A row that LitJson cannot map is left out. The other rows are still returned.
+            // A row that LitJson cannot map is left out and logged. The other rows are still
+            // returned.
             try
             {
                 dictionary.Add(id, JsonMapper.ToObject<T>(stringBuilder.ToString()));
@@ -725,6 +726,7 @@ public class CSVSheet
                 {
                     errorBuilder.AppendLine(lines[i]);
                 }
+                CSV.LogError(errorBuilder.ToString());
             }
         }
 
@@ -844,6 +846,7 @@ public class CSVSheet
         {
             stringBuilder.AppendLine(lines[i]);
         }
+        CSV.LogError(stringBuilder.ToString());
 
         return default(T);
     }

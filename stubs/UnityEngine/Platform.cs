@@ -76,18 +76,17 @@ namespace UnityEngine
 
     public static class Resources
     {
-        /// <summary>Reads dataPath/Resources/path as given, else the path with any extension.</summary>
+        /// <summary>Reads dataPath/Resources/path with any extension; as in Unity, the path names
+        /// no extension.</summary>
         public static Object Load(string path)
         {
             string full = Path.Combine(Application.dataPath, "Resources", path);
-            if (!File.Exists(full))
-            {
-                string dir = Path.GetDirectoryName(full);
-                string[] found = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(full) + ".*") : new string[0];
-                if (found.Length == 0)
-                    return null;
-                full = found[0];
-            }
+            string dir = Path.GetDirectoryName(full);
+            string name = Path.GetFileName(full);
+            string[] found = Directory.Exists(dir) ? Array.FindAll(Directory.GetFiles(dir, name + ".*"), f => Path.GetFileNameWithoutExtension(f) == name) : new string[0];
+            if (found.Length == 0)
+                return null;
+            full = found[0];
             string fileName = Path.GetFileName(full);
             int dot = fileName.IndexOf('.');
             return new TextAsset(File.ReadAllBytes(full)) { name = dot > 0 ? fileName.Substring(0, dot) : fileName };

@@ -415,7 +415,7 @@ public static class CSV
 
     public static List<int> GetIds(int sheetNum)
     {
-        if (sheetNum >= 0 && sheetNum < Table.Length)
+        if (sheetNum >= 0 && sheetNum < Table.Length && Table[sheetNum] != null)
             return Table[sheetNum].GetIdList();
         return new List<int>();
     }

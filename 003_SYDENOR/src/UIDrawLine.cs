@@ -343,6 +343,10 @@ public class UIDrawLine : MonoBehaviour
         // The samples up to the fraction sv are drawn: vertax 200 with slideValue 0.333 gives 67
         // positions (keys 0 to 0.33), and slideValue 1 gives all 201.
         var count = sv == 0 ? 0 : (int)(vertax * fvalue) + 1;
+        // Points that failed to evaluate are missing from dicPath, so no more are drawn than it
+        // holds.
+        if (dicPath != null && count > dicPath.Count)
+            count = dicPath.Count;
         line.numPositions = count;
 
         if (sv == 0)

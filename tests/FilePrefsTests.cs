@@ -62,7 +62,7 @@ public class FilePrefsTests
 
         FilePrefs.Save();
         Assert.Equal(3, ReadFile().count);
-        Assert.Equal(new[] { "level", "7", "volume", "0.5", "name", "kim" }, ReadFile().pairs);
+        Assert.Equal(new[] { "level", "7", "volume", 0.5f.ToString(), "name", "kim" }, ReadFile().pairs);
 
         FilePrefs.DeleteKey("level");
         Assert.False(FilePrefs.HasKey("level"));

@@ -208,7 +208,7 @@ public static class FilePrefs
 		string tempvalue = String.Empty;
 		if(dicFilePrefs.ContainsKey(key) &&dicFilePrefs.TryGetValue(key,out tempvalue))
 		{
-			if( float.TryParse(tempvalue, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out defaultValue))
+			if( float.TryParse(tempvalue,out defaultValue))
 				return defaultValue;
 			else
 				return 0F;
@@ -316,17 +316,17 @@ public static class FilePrefs
 			{
 				// Only a real change marks the store dirty, so setting the same value again causes
 				// no save.
-				if(value != float.Parse(tempvalue, System.Globalization.CultureInfo.InvariantCulture))
+				if(value != float.Parse(tempvalue))
 				{
 					changeValue = true;
-					dicFilePrefs[key] = value.ToString("R", System.Globalization.CultureInfo.InvariantCulture);
+					dicFilePrefs[key] = value.ToString();
 				}
 			}
 				
 		}else
 		{
 			changeValue = true;
-			dicFilePrefs.Add(key, value.ToString("R", System.Globalization.CultureInfo.InvariantCulture));
+			dicFilePrefs.Add(key, value.ToString());
 		}
 	}
 	

@@ -474,22 +474,22 @@ public static class CSV
     //-------------------------------------------------
     public static int GetSheetNumber(Enum record)
     {
-        int table;
+        int sheetNum;
         if (record == null)
         {
             LogError("Enum Record is Null");
             return -1;
         }
         // _sheetNum is null only until Init has filled it.
-        if (_sheetNum != null && _sheetNum.TryGetValue(record, out table))
+        if (_sheetNum != null && _sheetNum.TryGetValue(record, out sheetNum))
         {
             // A sheet dropped by Unload is read again here from its stored name, so every lookup
             // path reloads lazily.
-            if (Table != null && Table[table] == null)
-                Load(table, _sheetInfo[table].sheetName);
+            if (Table != null && Table[sheetNum] == null)
+                Load(sheetNum, _sheetInfo[sheetNum].sheetName);
             // If the reload finds no file, the slot stays null and the lookup returns -1.
-            if (Table[table] != null)
-                return table;
+            if (Table[sheetNum] != null)
+                return sheetNum;
         }
         LogError("Can't Find Sheet Information from " + record.GetType() + "." + record);
         return -1;
@@ -538,9 +538,9 @@ public static class CSV
         if (Application.isPlaying)
         {
             string prefix;
-            // << binds tighter than &, so this tests bit 0 of the sheet's flags. A sheet name
-            // missing from LocaleSheetInfo throws KeyNotFoundException here.
-            if ((LocaleSheetInfo[sheetName] & 1 << 0) != 0)
+            // This tests the sheet's BattleModule bit. A sheet name missing from LocaleSheetInfo
+            // throws KeyNotFoundException here.
+            if ((LocaleSheetInfo[sheetName] & (int)CSVType.BattleModule) != 0)
             {
                 prefix = "BattleModule/CSV_";
             }
@@ -665,7 +665,7 @@ public static class CSV
                     // With BattleModule, only sheets that have bit 0 set in LocaleSheetInfo are
                     // added; Total adds all sheets. Each sheet's SheetName must be a key there, or
                     // this throws.
-                    if (type == CSVType.Total || (LocaleSheetInfo[Table[sheetnum].SheetName] & 1 << 0) != 0)
+                    if (type == CSVType.Total || (LocaleSheetInfo[Table[sheetnum].SheetName] & (int)CSVType.BattleModule) != 0)
                     {
                         // long addition is unchecked by default, so a total that overflows wraps
                         // around.

@@ -339,8 +339,7 @@ public class CSVSheet {
     public float[] GetArrayFloat(Enum sheetRecord, int id) {
         uint key = ((uint)((int)(object)sheetRecord << 24)) + (uint)id;
         uint val;
-        // This literal is the Array cell type.
-        if (indexTable.TryGetValue(key, out val) && (val & TYPE_FILTER) == 0x40000000) {
+        if (indexTable.TryGetValue(key, out val) && (val & TYPE_FILTER) == (uint)CSVCellType.Array) {
             uint index = val & INDEX_FILTER;
             float[] result = new float[arrayIndexTable[index].Length];
             for (int i=0; i<result.Length; i++) {
@@ -369,7 +368,7 @@ public class CSVSheet {
     public double[] GetArrayDouble(Enum sheetRecord, int id) {
         uint key = ((uint)((int)(object)sheetRecord << 24)) + (uint)id;
         uint val;
-        if (indexTable.TryGetValue(key, out val) && (val & TYPE_FILTER) == 0x40000000) {
+        if (indexTable.TryGetValue(key, out val) && (val & TYPE_FILTER) == (uint)CSVCellType.Array) {
             uint index = val & INDEX_FILTER;
             double[] result = new double[arrayIndexTable[index].Length];
             for (int i=0; i<result.Length; i++) {

@@ -507,15 +507,15 @@ public class CSVSheet {
             StringBuilder sb = new StringBuilder();
             LitJson.JsonWriter jd = new LitJson.JsonWriter(sb);
             jd.WriteObjectStart();
-            uint tmp = 0;
+            uint recordIndex = 0;
             foreach (var s in records) {            
                 // The position in records is the record index used in the key's top byte, so
                 // records must stay in the same order as the key's record indices.
-                uint key = (tmp << 24) + (uint)subKey;
+                uint key = (recordIndex << 24) + (uint)subKey;
                 uint val;
                 // Increment happens before the lookup; the key already holds the old value, so the
                 // first record uses index 0.
-                tmp += 1;
+                recordIndex += 1;
                 if (indexTable.TryGetValue(key, out val)) {
                     CSVCellType valType = (CSVCellType)(val & TYPE_FILTER);
                     jd.WritePropertyName(s);
@@ -563,7 +563,7 @@ public class CSVSheet {
             jd.WriteObjectEnd();
             try {                
                 T tp = LitJson.JsonMapper.ToObject<T>(sb.ToString());
-                r.Add((int)subKey, tp);
+                r.Add(subKey, tp);
             } catch (Exception e) {    
                 StringBuilder b = new StringBuilder();                             
 				b.Append("CSV: LitJson Problem - Sheet Name: ");

@@ -12,9 +12,7 @@ public static class CSVUtility
 	}
 	static Type _GetType(string TypeName) 
 	{
-		Type type = Type.GetType(TypeName);
-		if (type != null) return type;
-		return null;
+		return Type.GetType(TypeName);
 	}
 	public static Enum SafeCast (string sheet, string record)
 	{

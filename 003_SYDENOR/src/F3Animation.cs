@@ -177,7 +177,7 @@ public class F3Animation : MonoBehaviour {
 		// resets missing fields rather than keeping current values.
 		resourceName = F3BinHelper.SubNode(root, "resourceName").GetValueString(null);
 		renderQType = (RenderQueueType)F3BinHelper.SubNode(root, "renderQType").GetValueInt32((int)RenderQueueType.Default);
-		_renderQueue = F3BinHelper.SubNode(root, "_renderQueue").GetValueInt32(3000);
+		_renderQueue = F3BinHelper.SubNode(root, "_renderQueue").GetValueInt32(DEFAULT_RENDER_QUEUE);
 
 
 		_sortingLayer = F3BinHelper.SubNode(root, "_sortingLayer").GetValueInt32(0);
@@ -1040,8 +1040,7 @@ public class F3Animation : MonoBehaviour {
 				if(sheet == null)	return;
 				
 				// The sheet's own offset is applied last, inside the native offset and scale.
-				Mat3 off;
-				off = new Mat3();
+				Mat3 off = new Mat3();
 				off.MakeTranslate(sheet.m_SheetInfo.offsetPoint);
 				matTrans *= off;
 				

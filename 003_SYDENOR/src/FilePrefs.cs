@@ -13,7 +13,7 @@ public static class FilePrefs
 	const string backupfilename = "backupfilePrefs.fps";
 	static bool changeValue = false;
 	const float autoSaveTime = 1;
-	#region ????
+	#region FilePrefs
 
 	/// <summary>
 	/// Loads the saved file if present. Otherwise it copies values from the engine's preference
@@ -24,16 +24,16 @@ public static class FilePrefs
 		if(File.Exists(Application.persistentDataPath + "/" + filename))
 		{
 			FileStream fs = File.Open(Application.persistentDataPath + "/" + filename, FileMode.Open);
-			BinaryReader bw = new BinaryReader(fs);
+			BinaryReader br = new BinaryReader(fs);
 			
 			try
 			{
 				// The layout must match Save: an Int32 count, then that many key and value strings.
-				int num = bw.ReadInt32();
+				int num = br.ReadInt32();
 				for (int i = 0; i < num; i++)
 				{
-					string key = bw.ReadString();
-					string value = bw.ReadString();
+					string key = br.ReadString();
+					string value = br.ReadString();
 					
 					// Add throws on a repeated key. Save writes from the dictionary, so each key
 					// appears once.
@@ -45,7 +45,7 @@ public static class FilePrefs
 				// A truncated or corrupt file keeps the entries read before the fault.
 				Debug.Log(e);
 			}
-			bw.Close();
+			br.Close();
 		}
         else if (Application.platform == RuntimePlatform.Android)
         {
@@ -113,8 +113,7 @@ public static class FilePrefs
 	{
 		if(PlayerPrefs.HasKey(key))
 		{
-			int value = 0;
-			value = PlayerPrefs.GetInt(key);
+			int value = PlayerPrefs.GetInt(key);
 			
 			SetInt(key, value);
 		}
@@ -124,8 +123,7 @@ public static class FilePrefs
 	{
 		if(PlayerPrefs.HasKey(key))
 		{
-			float value = 0;
-			value = PlayerPrefs.GetFloat(key);
+			float value = PlayerPrefs.GetFloat(key);
 			
 			SetFloat(key, value);
 		}
@@ -135,8 +133,7 @@ public static class FilePrefs
 	{
 		if(PlayerPrefs.HasKey(key))
 		{
-			string value = string.Empty;
-			value = PlayerPrefs.GetString(key);
+			string value = PlayerPrefs.GetString(key);
 			
 			SetString(key, value);
 		}
@@ -284,9 +281,9 @@ public static class FilePrefs
 	/// </summary>
 	public static void Save()
 	{
-		MemoryStream fs = new MemoryStream();
+		MemoryStream ms = new MemoryStream();
 
-		BinaryWriter bw = new BinaryWriter(fs);
+		BinaryWriter bw = new BinaryWriter(ms);
 		
 		bw.Write(dicFilePrefs.Count);
 		foreach (KeyValuePair<string,string> kv in dicFilePrefs)
@@ -296,14 +293,14 @@ public static class FilePrefs
 		}
 		 
 		bw.Close();
-		fs.Close();
+		ms.Close();
 		
 		string tempfilenamewithpath = Path.Combine(Application.persistentDataPath, tempfilename);
 		string filenamewithpath = Path.Combine(Application.persistentDataPath, filename);
 		
 		// The full contents go to the temp file first. The main file is replaced only after that
 		// write completes.
-		File.WriteAllBytes(tempfilenamewithpath, fs.ToArray());
+		File.WriteAllBytes(tempfilenamewithpath, ms.ToArray());
 		File.Copy(tempfilenamewithpath,filenamewithpath,true);
 	}
 	

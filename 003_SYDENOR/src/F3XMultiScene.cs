@@ -200,17 +200,16 @@ public class F3XMultiScene
 		{
 			return false;
 		}
-		F3XmlNode f3XmlNode = null;
-		f3XmlNode = pNode["XMultiSceneList"];
-		if (f3XmlNode == null)
+		F3XmlNode rsNode = pNode["XMultiSceneList"];
+		if (rsNode == null)
 		{
 			return false;
 		}
-		this.MSceneVer = F3XmlHelper.AttributeInt(f3XmlNode, "MSceneVer");
-		int num = F3XmlHelper.AttributeInt(f3XmlNode, "TotMSceneNum");
+		this.MSceneVer = F3XmlHelper.AttributeInt(rsNode, "MSceneVer");
+		int loadTotMSceneNum = F3XmlHelper.AttributeInt(rsNode, "TotMSceneNum");
 		// An empty list returns true before TotMSceneNum is reset, so any earlier count and
 		// entries survive.
-		if (num == 0)
+		if (loadTotMSceneNum == 0)
 		{
 			return true;
 		}
@@ -218,19 +217,19 @@ public class F3XMultiScene
 		// together before the version check, so they stay in step.
 		this.TotMSceneNum = 0;
 		this.ppMScene.Clear();
-		if (this.MSceneVer != 101)
+		if (this.MSceneVer != XMULTISCENE_VERSION)
 		{
 			return false;
 		}
-		f3XmlNode = f3XmlNode["XMSceneData"];
-		if (f3XmlNode == null)
+		rsNode = rsNode["XMSceneData"];
+		if (rsNode == null)
 		{
 			return false;
 		}
 		// The declared count only sizes the list; the loop reads every XMSceneData sibling, so the
 		// real number of entries follows the XML rather than TotMSceneNum.
-		this.ppMScene.Capacity = num;
-		while (f3XmlNode != null)
+		this.ppMScene.Capacity = loadTotMSceneNum;
+		while (rsNode != null)
 		{
 			this.AddMScene("temp");
 			// AddMScene always appends, so the newest entry sits at index TotMSceneNum - 1; this
@@ -242,11 +241,11 @@ public class F3XMultiScene
 			}
 			// A failure stops at once and returns false; the entries added so far stay in the list
 			// and in TotMSceneNum.
-			if (!mscenePt.ReadFromXml(f3XmlNode))
+			if (!mscenePt.ReadFromXml(rsNode))
 			{
 				return false;
 			}
-			f3XmlNode = f3XmlNode.NextSibling;
+			rsNode = rsNode.NextSibling;
 		}
 		return true;
 	}
@@ -257,9 +256,8 @@ public class F3XMultiScene
 		{
 			return false;
 		}
-		F3BinNode f3BinNode = null;
-		f3BinNode = pNode.GetSubNode("XMultiSceneList");
-		if (f3BinNode == null)
+		F3BinNode rsNode = pNode.GetSubNode("XMultiSceneList");
+		if (rsNode == null)
 		{
 			return false;
 		}
@@ -267,29 +265,29 @@ public class F3XMultiScene
 		// TotMSceneNum at zero with no entries left over.
 		this.TotMSceneNum = 0;
 		this.ppMScene.Clear();
-		this.MSceneVer = F3BinHelper.Attribute(f3BinNode, "MSceneVer").GetValueInt32(0);
+		this.MSceneVer = F3BinHelper.Attribute(rsNode, "MSceneVer").GetValueInt32(0);
 		// In the binary form the entry count is the number of sub-nodes, so there is no separate
 		// count to disagree with.
-		int num = f3BinNode.SubNodeCount();
-		if (num == 0)
+		int tMSceneNum = rsNode.SubNodeCount();
+		if (tMSceneNum == 0)
 		{
 			return true;
 		}
-		if (this.MSceneVer != 101)
+		if (this.MSceneVer != XMULTISCENE_VERSION)
 		{
 			return false;
 		}
-		this.ppMScene.Capacity = num;
-		for (int i = 0; i < num; i++)
+		this.ppMScene.Capacity = tMSceneNum;
+		for (int i = 0; i < tMSceneNum; i++)
 		{
-			F3BinNode f3BinNode2 = f3BinNode.subNodes[i];
+			F3BinNode subRsNode = rsNode.subNodes[i];
 			this.AddMScene("temp");
 			XMSceneData mscenePt = this.GetMScenePt(this.TotMSceneNum - 1);
 			if (mscenePt == null)
 			{
 				return false;
 			}
-			if (!mscenePt.ReadFromBin(f3BinNode2))
+			if (!mscenePt.ReadFromBin(subRsNode))
 			{
 				return false;
 			}
@@ -304,11 +302,11 @@ public class F3XMultiScene
 			return false;
 		}
 		// Writing always stamps the current version, so a later read passes the version check
-		// against 101.
-		this.MSceneVer = 101;
-		F3BinNode f3BinNode = pTarElem.AddSubNode(new F3BinNode("XMultiSceneList"));
-		f3BinNode.AddAttribute(new F3BinAttrib("MSceneVer")).SetValueInt32(this.MSceneVer);
-		f3BinNode.PrepareSubNodeSpace(this.TotMSceneNum);
+		// against XMULTISCENE_VERSION.
+		this.MSceneVer = XMULTISCENE_VERSION;
+		F3BinNode rsNode = pTarElem.AddSubNode(new F3BinNode("XMultiSceneList"));
+		rsNode.AddAttribute(new F3BinAttrib("MSceneVer")).SetValueInt32(this.MSceneVer);
+		rsNode.PrepareSubNodeSpace(this.TotMSceneNum);
 		for (int i = 0; i < this.TotMSceneNum; i++)
 		{
 			XMSceneData mscenePt = this.GetMScenePt(i);
@@ -316,8 +314,8 @@ public class F3XMultiScene
 			{
 				return false;
 			}
-			F3BinNode pTarElem2 = f3BinNode.AddSubNode(new F3BinNode());
-			if (!mscenePt.WriteToBin(pTarElem2))
+			F3BinNode el = rsNode.AddSubNode(new F3BinNode());
+			if (!mscenePt.WriteToBin(el))
 			{
 				return false;
 			}
@@ -354,22 +352,22 @@ public class F3XMultiScene
             return null;
         }
         int j;
-        int num2 = -1;
+        int findmsceneno = -1;
         for (j = 0; j < this.TotMSceneNum; j++)
         {
             // Names compare without regard to case, and the first match wins when names repeat.
             if (string.Compare(name, this.ppMScene[j].MSceneName, true) == 0)
             {
-                num2 = j;
+                findmsceneno = j;
                 break;
             }
         }
-        if (num2 == -1)
+        if (findmsceneno == -1)
         {
             return null;
         }
-        pos = num2;
-        return this.ppMScene[num2];
+        pos = findmsceneno;
+        return this.ppMScene[findmsceneno];
     }
 
     public XMSceneData GetMScenePt(string name)

@@ -228,7 +228,7 @@ public class F3XScene
 		
 		for (int i = 0; i < tSceneNum; i++)
 		{
-			F3BinNode SubŔsNode = rsNode.subNodes[i];
+			F3BinNode subRsNode = rsNode.subNodes[i];
 			
 			AddScene("temp");
 			XSceneData pScene = GetScenePt(TotSceneNum - 1);
@@ -236,7 +236,7 @@ public class F3XScene
 			{
 				return false;
 			}
-			if (pScene.ReadFromBin(SubŔsNode) == false)
+			if (pScene.ReadFromBin(subRsNode) == false)
 			{
 				return false;
 			}
@@ -534,7 +534,7 @@ public class XSceneData
 
 		for (int i = 0; i < tLayerNum; i++)
 		{
-			F3BinNode SubŔsNode = pTarElem.subNodes[i];
+			F3BinNode subRsNode = pTarElem.subNodes[i];
 			
 			AddEmptyLayer();	// 레이어 추가. ppLayer.Add(new XLayerData()); = TotLayerNum++;
 			XLayerData pLayer = GetLayerPt(TotLayerNum - 1);	// 추가된 리스트의 최신카드 반환
@@ -543,7 +543,7 @@ public class XSceneData
 				return false;
 			}
 			
-			if (pLayer.ReadFromBin(SubŔsNode) == false)
+			if (pLayer.ReadFromBin(subRsNode) == false)
 			{
 				return false;
 			}
@@ -845,7 +845,7 @@ public class XLayerData
 		// 키프레임 노드 수 만큼 키프레임 가져오기
 		for (int i = 0; i < tKeyNum; i++)
 		{
-			F3BinNode SubŔsNode = pTarElem.subNodes[i];
+			F3BinNode subRsNode = pTarElem.subNodes[i];
 			
 			AddKeyframe(0);					// 빈 키프레임 생성
 			XKeyframeData pKeyframe = GetKeyframePt(TotKeyframeNum - 1);	// 생성한 키프레임 가져오기
@@ -855,7 +855,7 @@ public class XLayerData
 				return false;
 			}
 			
-			if (pKeyframe.ReadFromBin(SubŔsNode) == false)
+			if (pKeyframe.ReadFromBin(subRsNode) == false)
 			{
 				return false;
 			}

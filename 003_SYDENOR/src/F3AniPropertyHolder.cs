@@ -13,7 +13,7 @@ public class F3AniPropertyHolder : System.ICloneable
 
     public F3Animation.RenderQueueType renderQType;
 
-    public int _renderQueue = 3000;
+    public int _renderQueue = F3Animation.DEFAULT_RENDER_QUEUE;
 
     public int _sortingLayer = 0;
 
@@ -49,8 +49,7 @@ public class F3AniPropertyHolder : System.ICloneable
     {
         // MemberwiseClone is shallow, but every field is a value type or an immutable string, so
         // the copy shares no mutable state.
-        F3AniPropertyHolder obj = base.MemberwiseClone() as F3AniPropertyHolder;
-        return (object)obj;
+        return base.MemberwiseClone();
     }
 
     public bool PropertiesEqual(F3AniPropertyHolder obj)
@@ -150,8 +149,8 @@ public class F3AniPropertyHolder : System.ICloneable
 		// Each fallback here matches the field's initial value, so a key absent from the data gets
 		// the same value as a new instance.
 		resourceName = F3BinHelper.SubNode(root, "resourceName").GetValueString(null);
-		renderQType = (F3Animation.RenderQueueType)F3BinHelper.SubNode(root, "renderQType").GetValueInt32(0);
-		_renderQueue = F3BinHelper.SubNode(root, "_renderQueue").GetValueInt32(3000);
+		renderQType = (F3Animation.RenderQueueType)F3BinHelper.SubNode(root, "renderQType").GetValueInt32((int)F3Animation.RenderQueueType.Default);
+		_renderQueue = F3BinHelper.SubNode(root, "_renderQueue").GetValueInt32(F3Animation.DEFAULT_RENDER_QUEUE);
         _sortingLayer = F3BinHelper.SubNode(root, "_sortingLayer").GetValueInt32(0);
         _sortingOrder = F3BinHelper.SubNode(root, "_sortingOrder").GetValueInt32(0);
 		autoPlay = F3BinHelper.SubNode(root, "autoPlay").GetValueBool(true);
@@ -164,7 +163,7 @@ public class F3AniPropertyHolder : System.ICloneable
 		color = (Color32)F3BinHelper.SubNode(root, "color").GetValueF3ColorB((F3ColorB)(Color32)Color.white);
 		// An unknown or absent value becomes 0 through the cast, even when the enum has no member
 		// with that value.
-		aniType = (F3Animation.AniType)F3BinHelper.SubNode(root, "aniType").GetValueInt32(0);
+		aniType = (F3Animation.AniType)F3BinHelper.SubNode(root, "aniType").GetValueInt32((int)F3Animation.AniType.None);
 		clipName = F3BinHelper.SubNode(root, "clipName").GetValueString(null);
 		previewInScene = F3BinHelper.SubNode(root, "previewInScene").GetValueBool(true);
     }

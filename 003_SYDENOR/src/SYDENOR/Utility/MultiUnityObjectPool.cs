@@ -8,7 +8,7 @@ namespace SYDENOR.Utility
     /// </summary>
     public class MultiUnityObjectPool<TKey, TValue> where TValue : UnityEngine.Object
     {
-        private Dictionary<TKey, UnityObjectPool<TValue>> _dataDicionary;
+        private Dictionary<TKey, UnityObjectPool<TValue>> _dataDictionary;
         /// <summary>
         /// 弹出时调用
         /// </summary>
@@ -22,14 +22,14 @@ namespace SYDENOR.Utility
         /// </summary>
         public MultiUnityObjectPool(UnityAction<TValue> onActionPop = null, UnityAction<TValue> onActionPush = null)
         {
-            _dataDicionary = new Dictionary<TKey, UnityObjectPool<TValue>>();
+            _dataDictionary = new Dictionary<TKey, UnityObjectPool<TValue>>();
             _onActionPop = onActionPop;
             _onActionPush = onActionPush;
         }
 
         public MultiUnityObjectPool(IEqualityComparer<TKey> comparer, UnityAction<TValue> onActionPop = null, UnityAction<TValue> onActionPush = null)
         {
-            _dataDicionary = new Dictionary<TKey, UnityObjectPool<TValue>>(comparer);
+            _dataDictionary = new Dictionary<TKey, UnityObjectPool<TValue>>(comparer);
             _onActionPop = onActionPop;
             _onActionPush = onActionPush;
         }
@@ -38,19 +38,19 @@ namespace SYDENOR.Utility
         ~MultiUnityObjectPool()
         {
             Release(null);
-            _dataDicionary = null;
+            _dataDictionary = null;
             _onActionPop = null;
             _onActionPush = null;
         }
 
         public bool Contains(TKey key)
         {
-            if (!_dataDicionary.ContainsKey(key))
+            if (!_dataDictionary.ContainsKey(key))
             {
                 return false;
             }
 
-            UnityObjectPool<TValue> pool = _dataDicionary[key];
+            UnityObjectPool<TValue> pool = _dataDictionary[key];
             if (pool == null)
             {
                 return false;
@@ -72,7 +72,7 @@ namespace SYDENOR.Utility
         public int Count(TKey key)
         {
             UnityObjectPool<TValue> pool;
-            if (!_dataDicionary.TryGetValue(key, out pool) || pool == null)
+            if (!_dataDictionary.TryGetValue(key, out pool) || pool == null)
             {
                 return 0;
             }
@@ -81,15 +81,15 @@ namespace SYDENOR.Utility
 
         public void Push(TKey key, TValue value)
         {
-            if (!_dataDicionary.ContainsKey(key)
-                || _dataDicionary[key] == null)
+            if (!_dataDictionary.ContainsKey(key)
+                || _dataDictionary[key] == null)
             {
                 // Pools are created lazily on the first Push for a key, and every key's pool
                 // shares the same pop and push callbacks.
-                _dataDicionary[key] = new UnityObjectPool<TValue>(_onActionPop, _onActionPush);
+                _dataDictionary[key] = new UnityObjectPool<TValue>(_onActionPop, _onActionPush);
             }
 
-            _dataDicionary[key].Push(value);
+            _dataDictionary[key].Push(value);
         }
 
         public TValue Pop(TKey key)
@@ -99,8 +99,7 @@ namespace SYDENOR.Utility
                 return null;
             }
             // Each key's pool is a stack, so the most recently pushed object comes back first.
-            TValue item = _dataDicionary[key].Pop();
-            return item;
+            return _dataDictionary[key].Pop();
         }
 
         public bool TryPopValue(TKey key, out TValue value)
@@ -119,7 +118,7 @@ namespace SYDENOR.Utility
 
         public void Release(UnityAction<TValue> onRelease)
         {
-            foreach (var pair in _dataDicionary)
+            foreach (var pair in _dataDictionary)
             {
                 var pool = pair.Value;
                 if (pool == null)
@@ -129,12 +128,12 @@ namespace SYDENOR.Utility
             }
             // Keys are dropped after their pools are emptied, so a later Push for any key starts a
             // fresh pool.
-            _dataDicionary.Clear();
+            _dataDictionary.Clear();
         }
 
         public Dictionary<TKey, UnityObjectPool<TValue>>.Enumerator GetEnumerator()
         {
-            return _dataDicionary.GetEnumerator();
+            return _dataDictionary.GetEnumerator();
         }
     }
 }

@@ -41,7 +41,7 @@ public class F3BinBase
         int l;
         if (type == F3NameType.Null)
             l = 0;
-        else if ((int)type <= 100)
+        else if (type <= F3NameType.MaxStringLen)
         {
             // For an inline name the type byte is the byte count, so "hp" is stored as type 2,
             // 'h', 'p', terminator.
@@ -51,7 +51,7 @@ public class F3BinBase
         else
         {
             // For example, type 102 gives a 2-byte numeric name.
-            l = data[p] - 100;
+            l = data[p] - (int)F3NameType.MaxStringLen;
             if (!HasBytes(data, p + 1, l))
                 return false;
             if (l == 1)
@@ -76,7 +76,7 @@ public class F3BinBase
         _name.type = type;
         // offsetOrName has two meanings: an offset into data for inline names, or the numeric name
         // itself.
-        _name.offsetOrName = ((int)type <= 100) ? (uint)p : name;
+        _name.offsetOrName = (type <= F3NameType.MaxStringLen) ? (uint)p : name;
         _name.length = l;
         _name.data = data;
 
@@ -102,12 +102,12 @@ public class F3BinBase
         int l = 0;
         if (type == F3ValueType.Null)
             l = 0;
-        else if ((int)type > 10 && (int)type < 15)
+        else if (type > F3ValueType.Begin_StringType && type < F3ValueType.End_StringType)
         {
             // The prefix itself must fit before it is read.
-            if (!HasBytes(data, p, (int)type - 10))
+            if (!HasBytes(data, p, (int)type - (int)F3ValueType.Begin_StringType))
                 return false;
-            switch ((int)type - 10)
+            switch ((int)type - (int)F3ValueType.Begin_StringType)
             {
                 case 1:
                     l = data[p];
@@ -127,11 +127,11 @@ public class F3BinBase
             }
             offsetRead = true;
         }
-        else if ((int)type > 20 && (int)type < 25)
+        else if (type > F3ValueType.Begin_BinaryType && type < F3ValueType.End_BinaryType)
         {
-            if (!HasBytes(data, p, (int)type - 20))
+            if (!HasBytes(data, p, (int)type - (int)F3ValueType.Begin_BinaryType))
                 return false;
-            switch ((int)type - 20)
+            switch ((int)type - (int)F3ValueType.Begin_BinaryType)
             {
                 case 1:
                     l = data[p];
@@ -151,13 +151,13 @@ public class F3BinBase
             }
             offsetRead = true;
         }
-        else if ((int)type > 30 && (int)type < 39)
-            l = (int)type - 30;
-        else if ((int)type > 40 && (int)type < 49)
-            l = (int)type - 40;
-        else if ((int)type > 50 && (int)type < 59)
-            l = (int)type - 50;
-        else if ((int)type > 70)
+        else if (type > F3ValueType.Begin_IntType && type < F3ValueType.End_IntType)
+            l = (int)type - (int)F3ValueType.Begin_IntType;
+        else if (type > F3ValueType.Begin_UIntType && type < F3ValueType.End_UIntType)
+            l = (int)type - (int)F3ValueType.Begin_UIntType;
+        else if (type > F3ValueType.Begin_FloatType && type < F3ValueType.End_FloatType)
+            l = (int)type - (int)F3ValueType.Begin_FloatType;
+        else if (type > F3ValueType.Begin_CustomType)
         {
             // Types above 70 carry a one-byte length, so their payload is at most 255 bytes.
             if (!HasBytes(data, p, 1))
@@ -192,7 +192,7 @@ public class F3BinBase
     /// </summary>
     public bool IsEqualName(string name)
     {
-        if (_name.type == F3NameType.Null || (int)_name.type > 100)
+        if (_name.type == F3NameType.Null || _name.type > F3NameType.MaxStringLen)
             return false;
         if (_name.length != name.Length)
             return false;
@@ -210,7 +210,7 @@ public class F3BinBase
     /// </summary>
     public bool IsEqualName(uint name)
     {
-        if ((int)_name.type <= 100)
+        if (_name.type <= F3NameType.MaxStringLen)
             return false;
         if (_name.offsetOrName != name)
             return false;
@@ -227,11 +227,11 @@ public class F3BinBase
     }
     public bool IsValueString()
     {
-        return (int)_value.type > 10 && (int)_value.type < 15;
+        return _value.type > F3ValueType.Begin_StringType && _value.type < F3ValueType.End_StringType;
     }
     public bool IsValueBinary()
     {
-        return (int)_value.type > 20 && (int)_value.type < 25;
+        return _value.type > F3ValueType.Begin_BinaryType && _value.type < F3ValueType.End_BinaryType;
     }
 
     public F3BinValue GetValue()
@@ -244,7 +244,7 @@ public class F3BinBase
     /// </summary>
     public string GetValueString(string defaultValue = null)
     {
-        if ((int)_value.type <= 10 || (int)_value.type >= 15)
+        if (_value.type <= F3ValueType.Begin_StringType || _value.type >= F3ValueType.End_StringType)
             return defaultValue ?? string.Empty;
         if (_value.length == 0 || _value.data == null)
             return defaultValue ?? string.Empty;
@@ -256,7 +256,7 @@ public class F3BinBase
     /// </summary>
     public byte[] GetValueBinary()
     {
-        if ((int)_value.type <= 20 || (int)_value.type >= 25)
+        if (_value.type <= F3ValueType.Begin_BinaryType || _value.type >= F3ValueType.End_BinaryType)
             return null;
         if (_value.length == 0 || _value.data == null)
             return null;
@@ -405,7 +405,7 @@ public class F3BinBase
                 bool offsetPass = false;
                 int offset = 0;
                 byte[] nameData = _name.data;
-                if ((int)_name.type <= 100)
+                if (_name.type <= F3NameType.MaxStringLen)
                 {
                     offset = (int)_name.offsetOrName;
                     offsetPass = true;
@@ -432,7 +432,7 @@ public class F3BinBase
         stream.WriteByte((byte)type);
 
         bool offsetPass = false;
-        if ((int)type > 10 && (int)type < 15)
+        if (type > F3ValueType.Begin_StringType && type < F3ValueType.End_StringType)
         {
             outData = null;
             switch (type)
@@ -456,7 +456,7 @@ public class F3BinBase
 
             offsetPass = true;
         }
-        else if ((int)type > 20 && (int)type < 25)
+        else if (type > F3ValueType.Begin_BinaryType && type < F3ValueType.End_BinaryType)
         {
             outData = null;
             switch (type)
@@ -478,7 +478,7 @@ public class F3BinBase
 
             offsetPass = true;
         }
-        else if ((int)type > 70)
+        else if (type > F3ValueType.Begin_CustomType)
         {
             stream.WriteByte((byte)_value.length);
         }
@@ -505,7 +505,7 @@ public class F3BinBase
     {
         byte[] buf = System.Text.Encoding.UTF8.GetBytes(name);
         int count = buf.Length;
-        if (count > 100)
+        if (count > (int)F3NameType.MaxStringLen)
         {
             return;
         }

@@ -43,8 +43,7 @@ public class F3BinDocument
         }
 
         root = new F3BinNode();
-        bool result = false;
-        result = root.Parse(data, ref p);
+        bool result = root.Parse(data, ref p);
         if (!result)
             root = null;
         return result;

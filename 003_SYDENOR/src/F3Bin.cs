@@ -204,9 +204,9 @@ public class F3BinNode : F3BinBase {
         if(p >= data.Length) return false;
 
         // The top five bits must all be set. Otherwise the byte does not start a node.
-        if( (data[p] & 0xf8) != 0xf8) return false;
+        if( (data[p] & NODE_ID_MASK) != NODE_ID_MASK) return false;
         int subcount = 0;
-        int pex = data[p] & 0x07;
+        int pex = data[p] & NODE_SUBNUM_MASK;
         ++p;
         // The check requires the count bytes plus at least one more byte to lie inside the buffer.
         if(p +pex >= data.Length) return false;
@@ -272,7 +272,7 @@ public class F3BinNode : F3BinBase {
         else if(subcount > 0) subsize = 1;
         else subsize = 0;
 
-        byte nodemeta = (byte)(0xf8 | subsize);
+        byte nodemeta = (byte)(NODE_ID_MASK | subsize);
         stream.WriteByte(nodemeta);
 
         byte[] subbytes = null;

@@ -181,7 +181,7 @@ public class F3Sprite : F3ResObj
 	// 파일에서 불러기
 	public bool LoadResource(string resourceName)
 	{
-		float a = Time.realtimeSinceStartup;
+		float startTime = Time.realtimeSinceStartup;
 		TextAsset data = null;
 		// The custom loader is tried first. Resources.Load runs only when it is unset or returns
 		// null.
@@ -193,7 +193,7 @@ public class F3Sprite : F3ResObj
 			return false;
 
 		// Measures only the fetch of the raw data, not the parsing.
-		resLoadingTime = Time.realtimeSinceStartup - a;
+		resLoadingTime = Time.realtimeSinceStartup - startTime;
 		// 이진 파일인지 체크
 		if ( F3BinDocument.IsBinDocument(data.bytes) ) {
 			if ( LoadFromBinary(data.bytes) == false ) {
@@ -214,7 +214,7 @@ public class F3Sprite : F3ResObj
 		m_FileName = resourceName;
 		
 		Debug.Log("Loding F3Sprite Resource OK : " + resourceName);		
-		totalLoadingTime = Time.realtimeSinceStartup - a;
+		totalLoadingTime = Time.realtimeSinceStartup - startTime;
 		// The asset is unloaded on every path after it was fetched, since its bytes have already
 		// been parsed.
 		Resources.UnloadAsset(data);
@@ -227,7 +227,7 @@ public class F3Sprite : F3ResObj
 		if ( data == null )
 			return false;
 
-		float a = Time.realtimeSinceStartup;
+		float startTime = Time.realtimeSinceStartup;
 		// The asset is already in memory, so there is no fetch time to record.
 		resLoadingTime = 0;
 		// 이진 파일인지 체크
@@ -246,7 +246,7 @@ public class F3Sprite : F3ResObj
 		}	
 		
 		m_FileName = data.name;
-		totalLoadingTime = Time.realtimeSinceStartup - a;
+		totalLoadingTime = Time.realtimeSinceStartup - startTime;
 		Resources.UnloadAsset(data);
 		return true;
 	}
@@ -299,9 +299,9 @@ public class F3Sprite : F3ResObj
 		F3XmlDocument doc = null;
 
 		try {
-			float a = Time.realtimeSinceStartup;
+			float startTime = Time.realtimeSinceStartup;
 			doc = new F3XmlDocument(textData);
-			resParsingTime = Time.realtimeSinceStartup - a;
+			resParsingTime = Time.realtimeSinceStartup - startTime;
 		}
 		catch ( F3XmlException )
 		{
@@ -323,19 +323,19 @@ public class F3Sprite : F3ResObj
 		{
 			return false;
 		}
-		float b = Time.realtimeSinceStartup;
+		float stepTime = Time.realtimeSinceStartup;
 		if ( ReadSpriteFromXml(root) == false )
 			return false;
 		
-		sprLoadingTime = Time.realtimeSinceStartup - b;
+		sprLoadingTime = Time.realtimeSinceStartup - stepTime;
 		F3XmlNode aniNode = root["F3XSprAni"];
-		b = Time.realtimeSinceStartup;
+		stepTime = Time.realtimeSinceStartup;
 		// The animation block is optional. NewXSprAni reuses an existing instance.
 		if ( aniNode != null ) {
 			NewXSprAni();
 			m_pXSprAni.ReadXSprAniFromXml(aniNode);
 		}
-		aniLoadingTime = Time.realtimeSinceStartup - b;
+		aniLoadingTime = Time.realtimeSinceStartup - stepTime;
 		// Set only on success, so IsBinaryFormat reflects the last successful load.
 		m_bOriginSprFormatIsBinary = false;//이진 파일 포맷이 아닙니다.
 		return true;
@@ -346,10 +346,10 @@ public class F3Sprite : F3ResObj
 		F3BinDocument bd = new F3BinDocument();
 		
 		try {
-			float a = Time.realtimeSinceStartup;
+			float startTime = Time.realtimeSinceStartup;
 			if ( bd.Parse(binData, false) == false )
 				return false;
-			resParsingTime = Time.realtimeSinceStartup - a;
+			resParsingTime = Time.realtimeSinceStartup - startTime;
 		}
 		catch ( Exception )
 	 	{
@@ -366,17 +366,17 @@ public class F3Sprite : F3ResObj
 		{
 			return false;
 		}
-		float b = Time.realtimeSinceStartup;
+		float stepTime = Time.realtimeSinceStartup;
 		if ( ReadSpriteFromBin(root) == false )
 			return false;
-		sprLoadingTime = Time.realtimeSinceStartup - b;
+		sprLoadingTime = Time.realtimeSinceStartup - stepTime;
 		F3BinNode aniNode = root.GetSubNode("F3XSprAni");
-		b = Time.realtimeSinceStartup;
+		stepTime = Time.realtimeSinceStartup;
 		if ( aniNode != null ) {
 			NewXSprAni();
 			m_pXSprAni.ReadXSprAniFromBin(aniNode);
 		}
-		aniLoadingTime = Time.realtimeSinceStartup - b;
+		aniLoadingTime = Time.realtimeSinceStartup - stepTime;
 		m_bOriginSprFormatIsBinary = true;//이진 파일 포맷입니다.
 		return true;
 	}

@@ -286,9 +286,9 @@ public static class CSV
             _sheetInfo = new SheetInfo[_table.Length];
             for (var i = 0; i < sheetArray.Length; i++)
             {
-                var temp = sheetArray.GetValue(i);
-                var sheetNameString = temp.ToString();
-                var sheetIndex = Convert.ToInt32(temp);
+                var sheet = sheetArray.GetValue(i);
+                var sheetNameString = sheet.ToString();
+                var sheetIndex = Convert.ToInt32(sheet);
 
                 var records = new Dictionary<string, uint>();
                 _sheetNames.Add(sheetNameString, sheetIndex);

@@ -33,11 +33,8 @@ public class CSVSheet {
         if (bytes == null) {
             throw new Exception("CSV Source Byte stream is empty");
         }
-        MemoryStream ms;
-        BinaryReader reader;
-
-        ms = new MemoryStream(bytes);
-        reader = new BinaryReader(ms);
+        MemoryStream ms = new MemoryStream(bytes);
+        BinaryReader reader = new BinaryReader(ms);
 
         //header
         byte[] header = reader.ReadBytes(2);
@@ -60,8 +57,7 @@ public class CSVSheet {
        
         sheetName = reader.ReadString();
 
-        int tmp;
-        tmp = reader.ReadInt32();
+        int tmp = reader.ReadInt32();
         records = new string[tmp];
         for(int i=0; i<records.Length; i++) {
             records[i] = reader.ReadString();
@@ -165,8 +161,7 @@ public class CSVSheet {
         // bits.
         uint key = ((Convert.ToUInt32(sheetRecord)) << 24) + (uint)id;
         uint val;
-        Type type;
-        type = typeof(T);
+        Type type = typeof(T);
         bool isArray = type.IsArray;
         if (indexTable.TryGetValue(key, out val)) {
             // Each stored value carries its cell type in the top 4 bits and a payload in the low
